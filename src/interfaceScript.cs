@@ -219,7 +219,7 @@ public class InterfaceScript : MonoBehaviour {
         }
         if (UIelement == InterfaceElement.Title)
         {
-            if (headcontrol.Instance.gameState == GameState.TitleOn)
+            if (headcontrol.Instance.gameState == GameState.Menu)
                 Position = Mathf.Min(1.0f, Position + Time.deltaTime * 2.0f);
             else
                 Position = Mathf.Max(0.0f, Position - Time.deltaTime * 2.0f);
@@ -389,7 +389,7 @@ public class InterfaceScript : MonoBehaviour {
         }
         if (UIelement == InterfaceElement.Title)
         {
-            if (headcontrol.Instance.gameState == GameState.TitleOn)
+            if (headcontrol.Instance.gameState == GameState.Menu)
             {
                 // The bounce and sound play only when PlayTransition accepts the transition.
                 if (headcontrol.Instance.PlayTransition(TransitionGo.GameLaunch))
