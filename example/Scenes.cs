@@ -158,7 +158,7 @@ public static class Scenes
         var hair = Obj("Hair", Vector3.zero, prefabs.transform);
         hair.transform.localScale = Vector3.one * 0.5f;
         Render(hair, "hair");
-        Sphere(hair, 0.06f, new Vector3(0, 0, 0.06f));
+        Box(hair, new Vector3(0.1f, 0.1f, 0.3f)).center = new Vector3(0, 0, 0.15f);
         var head = new HeadParts { Hair = hair.transform, RefHair = new Material("hair"), Eyes = new Material("eyes"), Brows = new Material("brows"), Mouth = new Material("mouth") };
         hc.HeadPrefab = head.Make("HeadPrefab", new Vector3(0, -0.55f, -0.65f), prefabs.transform, false, false);
         hc.RefHead = head.Make("RefHead", new Vector3(30, -0.55f, -0.65f), null, true, false);

@@ -367,6 +367,7 @@ public class Script_BeardCaster : MonoBehaviour
                     {
                         HairList[k2].renderer.enabled = true;
                         HairList[k2].collider.enabled = true;
+                        HairList[k2].localScale = Vector3.one * 0.5f;
                     }
                     else
                     {

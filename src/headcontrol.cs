@@ -188,11 +188,11 @@ public class headcontrol : MonoBehaviour
 
         if (gameState == GameState.Launcher)
         {
-            // The game colours are faded every frame, after the menu colours, so in the Launcher
-            // state both fades pull on the same material in the same frame.
+            // Each state fades the background toward its own colours.
             ColorFade(colmenu1, colmenu2);
         }
-        ColorFade(colgame1, colgame2);
+        if (gameState == GameState.Game)
+            ColorFade(colgame1, colgame2);
         if (gameState == GameState.ShowResults)
             ColorFade(colresult1, colresult2);
 
@@ -743,6 +743,7 @@ public class headcontrol : MonoBehaviour
                         info.text = string.Empty;
                         if (hit.collider.tag == "back" && Input.GetMouseButtonDown(0))
                         {
+                            grab = true;
                             lastmousepos = Input.mousePosition;
                         }
                         if (hit.collider.tag == "HeadIcon"&&Playing)

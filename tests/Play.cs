@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -38,6 +39,46 @@ static class Play
             c.Run("aim TutoActivate", "click");
         c.Run("aim StartGameButton", "click", "frames 40", "aim TextBox", "click", "frames 60");
         return c;
+    }
+
+    public static List<Transform> Hairs(Transform head)
+    {
+        return Enumerable.Range(0, head.childCount).Select(head.GetChild).Where(t => t.name == "Hair(Clone)").ToList();
+    }
+
+    public static void Aim(Component c)
+    {
+        Input.mousePosition = Commands.ScreenPoint(c.gameObject);
+    }
+
+    // Points at a part of the hair that the camera sees, as a player would; false when none.
+    public static bool AimAt(Transform hair)
+    {
+        for (float k = 0.9f; k > 0; k -= 0.2f)
+        {
+            Vector3 s = Camera.main.WorldToScreenPoint(hair.position + hair.forward * (0.3f * hair.lossyScale.z * k));
+            s = new Vector3(s.x, s.y, 0);
+            RaycastHit hit;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(s), out hit, 100) && hit.transform == hair)
+            {
+                Input.mousePosition = s;
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Snips each hair until it is hidden, those in front first.
+    public static void Cut(Commands c, IEnumerable<Transform> hairs)
+    {
+        var left = hairs.ToList();
+        for (int pass = 0; pass < 20 && left.Count > 0; pass++)
+        {
+            foreach (Transform hair in left)
+                if (hair.renderer.enabled && AimAt(hair))
+                    c.Run("click", "frames 2");
+            left.RemoveAll(h => !h.renderer.enabled);
+        }
     }
 
     public static bool Played(SoundEffect sound)
