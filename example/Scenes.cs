@@ -163,11 +163,11 @@ public static class Scenes
         hc.HeadPrefab = head.Make("HeadPrefab", new Vector3(0, -0.55f, -0.65f), prefabs.transform, false, false);
         hc.RefHead = head.Make("RefHead", new Vector3(30, -0.55f, -0.65f), null, true, false);
         hc.BeardCaster = hc.RefHead.FindChild("BeardCaster");
-        var frame = Obj("PhotoFrame", new Vector3(2, -0.4f, -2), null, "PhotoFrame");
+        var frame = Obj("PhotoFrame", new Vector3(2, -0.1f, -2), null, "PhotoFrame");
         Box(frame, new Vector3(0.4f, 0.5f, 0.02f));
         Render(frame, "photo");
         var photo = Script<Script_Photo>(frame);
-        photo.PosOff = new Vector3(2, -0.4f, -2);
+        photo.PosOff = new Vector3(2, -0.1f, -2);
         photo.PosOn = new Vector3(1.2f, 0.25f, -2);
         photo.RotOff = new Vector3(0, 0, 10);
         photo.RotOn = new Vector3(0, 0, -4);

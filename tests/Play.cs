@@ -14,13 +14,19 @@ static class Play
         headcontrol0.isSpray = false;
         UnityEngine.Random.seed = seed;
         Scenes.Load(name);
-        return new Commands(TextWriter.Null);
+        output = new StringWriter();
+        return new Commands(output);
     }
+
+    static StringWriter output;
 
     public static void Run(this Commands c, params string[] lines)
     {
         foreach (string line in lines)
+        {
             c.Run(line);
+            Xunit.Assert.DoesNotContain("error:", output.ToString());
+        }
     }
 
     public static headcontrol Hc { get { return headcontrol.Instance; } }
@@ -51,20 +57,21 @@ static class Play
         Input.mousePosition = Commands.ScreenPoint(c.gameObject);
     }
 
+    // Points at a world point; true when the camera's ray meets the target first there.
+    public static bool AimAt(Vector3 point, Transform target)
+    {
+        Vector3 s = Camera.main.WorldToScreenPoint(point);
+        Input.mousePosition = new Vector3(s.x, s.y, 0);
+        RaycastHit hit;
+        return Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100) && hit.transform == target;
+    }
+
     // Points at a part of the hair that the camera sees, as a player would; false when none.
     public static bool AimAt(Transform hair)
     {
         for (float k = 0.9f; k > 0; k -= 0.2f)
-        {
-            Vector3 s = Camera.main.WorldToScreenPoint(hair.position + hair.forward * (0.3f * hair.lossyScale.z * k));
-            s = new Vector3(s.x, s.y, 0);
-            RaycastHit hit;
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(s), out hit, 100) && hit.transform == hair)
-            {
-                Input.mousePosition = s;
+            if (AimAt(hair.position + hair.forward * (0.3f * hair.lossyScale.z * k), hair))
                 return true;
-            }
-        }
         return false;
     }
 

@@ -24,9 +24,9 @@ namespace UnityEngine
         // Destroys the scene's objects, builds the scene, then wakes its scripts.
         public static void Load(int index)
         {
-            foreach (GameObject g in objects)
-                g.destroyed = true;
-            objects = new List<GameObject>();
+            foreach (GameObject g in objects.ToArray())
+                Remove(g);
+            doomed.Clear();
             loading = true;
             try { scenes[index](); }
             finally { loading = false; }
