@@ -88,8 +88,13 @@ static class Play
         }
     }
 
+    public static bool Played(params AudioClip[] clips)
+    {
+        return Engine.Objects.Any(g => g.name == "SoundSource(Clone)" && clips.Contains(g.GetComponent<AudioSource>().clip));
+    }
+
     public static bool Played(SoundEffect sound)
     {
-        return Engine.Objects.Any(g => g.name == "SoundSource(Clone)" && g.GetComponent<AudioSource>().clip == sound.mysound);
+        return Played(sound.mysound);
     }
 }
