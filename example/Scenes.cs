@@ -138,21 +138,21 @@ public static class Scenes
         hc.mouches = Enumerable.Range(0, 3).Select(i => Obj("Mouche" + (i + 1), new Vector3(-3, 0.5f + i * 0.4f, -1.5f), null, "Mouche")).ToArray()
             .Select(g => { Sphere(g, 0.08f); Render(g, "fly"); return g.transform; }).ToArray();
         hc.mouches[0].gameObject.AddComponent<AudioSource>().clip = Clip("buzz", 1);
-        var news = Obj("NewsPaper", new Vector3(0, -2.5f, -1.2f), null, "NewsPaper");
+        var news = Obj("NewsPaper", new Vector3(0, -2.5f, -1.6f), null, "NewsPaper");
         Box(news, new Vector3(1.5f, 1, 0.05f));
         Render(news, "newspaper");
         hc.NewsPaper = news.transform;
         hc.newspaperdown = -2.5f;
         hc.newspapertop = -0.6f;
-        var morve = Obj("Morve", new Vector3(0, -0.62f, -1.15f), null, "Morve");
-        Sphere(morve, 0.15f).enabled = false;
+        var morve = Obj("Morve", new Vector3(0, -0.7f, -1.4f), null, "Morve");
+        Sphere(morve, 0.12f).enabled = false;
         Render(morve, "morve");
         hc.Morve = morve.transform;
-        var mine = Obj("Mine", new Vector3(-100, -0.5f, -1.2f), null, "Mine");
+        var mine = Obj("Mine", new Vector3(-100, -0.5f, -1.5f), null, "Mine");
         Sphere(mine, 0.1f);
         Render(mine, "mine");
         hc.MineTransform = mine.transform;
-        hc.MinePositions = new[] { new Vector3(-0.4f, -0.3f, -1.2f), new Vector3(0.4f, -0.3f, -1.2f), new Vector3(0.4f, -1, -1.2f), new Vector3(-0.4f, -1, -1.2f) };
+        hc.MinePositions = new[] { new Vector3(-0.4f, -0.3f, -1.5f), new Vector3(0.4f, -0.3f, -1.5f), new Vector3(0.4f, -1, -1.5f), new Vector3(-0.4f, -1, -1.5f) };
 
         // The heads: the client's prefab and the reference head that the photo shows.
         var hair = Obj("Hair", Vector3.zero, prefabs.transform);
