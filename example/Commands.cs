@@ -93,9 +93,14 @@ public class Commands
         return on == null ? "-" : on.Value ? "on" : "off";
     }
 
+    // NAME, or NAME/CHILD/... for a child that shares its name with others.
     static GameObject Find(string name)
     {
-        return GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
+        string[] path = name.Split('/');
+        GameObject g = GameObject.Find(path[0]);
+        foreach (string child in path.Skip(1))
+            g = g ? g.transform.FindChild(child)?.gameObject : null;
+        return g ?? throw new ArgumentException("no active object named " + name);
     }
 
     // A GUI element's rect centre, else where the main camera shows its collider or position.

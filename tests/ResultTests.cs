@@ -82,6 +82,13 @@ public class ResultTests
         Assert.NotEmpty(coins);
         Assert.True(coins[0].GetComponent<Rigidbody>().velocity.y > 0);
         Assert.True(Get<InterfaceScript>("GrabCoins").Position > 0);
+        var blink = new System.Collections.Generic.HashSet<float>();
+        for (int i = 0; i < 10; i++)
+        {
+            c.Run("frames 1");
+            blink.Add(Get<GUIText>("GrabCoins").color.r);
+        }
+        Assert.Equal(2, blink.Count);
         Aim(coins[0].transform);
         c.Run("click");
         Assert.Equal(1, Hc.MyScore);
