@@ -296,6 +296,10 @@ public static class Scenes
         var tete0 = ProtoHead("tete0", 4.5f, "head", "hair");
         var tete = ProtoHead("tete", 1.5f, "Untagged", "Hair");
         var tete2 = ProtoHead("tete2", -1.5f, "head", "hair");
+        // A tuft on top of each head joins it at start.
+        Script<ChildScript>(Tuft("Part", 1.5f, "Hair"));
+        Script<ChildScript0>(Tuft("Part0", 4.5f, "hair"));
+        Script<ChildScript2>(Tuft("Part2", -1.5f, "hair"));
         var c0 = Script<headcontrol0>(Obj("HeadControl0", Vector3.zero));
         c0.head = tete0;
         c0.headbounce = Curve(0, 0.2f, 0.5f, -0.1f, 1, 0);
@@ -316,9 +320,6 @@ public static class Scenes
         single.Head = tete;
         single.HeadStretch = Curve(0, 0.3f, 0.5f, -0.1f, 1, 0);
         Script<CharacterScript>(Obj("Character", new Vector3(0, 3, 3)));
-        Script<ChildScript>(Obj("Part", new Vector3(0, 1.5f, -1.2f)));
-        Script<ChildScript0>(Obj("Part0", new Vector3(0, 4.5f, -1.2f)));
-        Script<ChildScript2>(Obj("Part2", new Vector3(0, -1.5f, -1.2f)));
         var again = Obj("Replay", new Vector3(5.5f, 6, 0));
         Box(again, new Vector3(1.5f, 0.6f, 0.2f));
         Render(again, "replay");
@@ -326,6 +327,14 @@ public static class Scenes
         var queued = Obj("Queued", new Vector3(5.5f, -3, 0));
         Render(queued, "front", "back");
         Script<SetRenderQueue>(queued);
+    }
+
+    static GameObject Tuft(string name, float y, string tag)
+    {
+        var tuft = Obj(name, new Vector3(0, y + 0.8f, -0.6f), null, tag);
+        Sphere(tuft, 0.15f);
+        Render(tuft, "hair");
+        return tuft;
     }
 
     // A round head of radius 1 facing the camera, with nine hairs on its front.

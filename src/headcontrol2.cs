@@ -94,8 +94,8 @@ public class headcontrol2: MonoBehaviour
                         Destroy(foundobject); //je les delete
                       }
                     }
-                    // Each child counted here adds one hair back, and the line after this loop
-                    // takes off the beard count again.
+                    // Each child counted here adds one hair back; the beards destroyed above were
+                    // already taken off the count when they were cut.
                     for (int i = 0; i < head.childCount; i++)
                     {
                         head.transform.position = new Vector3(0, 1.5f, 0); // je remets le bonhomme a sa position initiale
@@ -104,9 +104,6 @@ public class headcontrol2: MonoBehaviour
                         head.GetChild(i).collider.transform.localScale = Vector3.one; // je reactive les collider
                         nbhair++; //respawn des cheveux
                     }
-                    // The beards were added to nbhair when sprayed but are destroyed above, so
-                    // they are removed from the count here.
-                    nbhair = nbhair - nbclones; 
                     nbclones = 0; // nombre de clone a nouveau a 0
                     idclone = 0; // on remet a 0 le compteur d'id pour les barbes
                     head.rigidbody.isKinematic = true;

@@ -9,7 +9,7 @@ public class EditorTests
     public void J14_TheEditorHidesShowsReadsAndStoresPatterns()
     {
         Commands c = Scene("editor");
-        c.Run("frames 5");
+        c.Do("frames 5");
         var editor = GameObject.Find("EditHead").transform;
         var caster = editor.FindChild("BeardCaster").GetComponent<Script_BeardCaster>();
         var hairs = Hairs(editor);
@@ -18,21 +18,21 @@ public class EditorTests
         Assert.Equal(new[] { "1: full beard", "2: moustache", "3: goatee", "4: chin strap" }, caster.beardPatterns.Select(p => p.Name));
         Assert.Same(editor, Hc.Head);
 
-        c.Run("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 3", "set EditHead/BeardCaster.Script_BeardCaster.Read true", "frames 1");
+        c.Do("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 3", "set EditHead/BeardCaster.Script_BeardCaster.Read true", "frames 1");
         bool[] goatee = caster.beardPatterns[2].Pattern;
         Assert.Equal(goatee, hairs.Select(h => h.renderer.enabled));
         Transform hair = hairs.First(h => h.renderer.enabled && AimAt(h));
         int k = hairs.IndexOf(hair);
-        c.Run("down 1", "frames 1", "up 1", "frames 1");
+        c.Do("down 1", "frames 1", "up 1", "frames 1");
         Assert.False(hair.renderer.enabled);
         Assert.False(goatee[k]);
-        c.Run("down", "frames 1", "up", "frames 1");
+        c.Do("down", "frames 1", "up", "frames 1");
         Assert.True(hair.renderer.enabled);
         Assert.True(goatee[k]);
 
-        c.Run("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 1", "set EditHead/BeardCaster.Script_BeardCaster.Paste true", "frames 1");
+        c.Do("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 1", "set EditHead/BeardCaster.Script_BeardCaster.Paste true", "frames 1");
         Assert.Same(goatee, caster.beardPatterns[0].Pattern);
-        c.Run("key H", "frames 1");
+        c.Do("key H", "frames 1");
         Assert.Equal(1, caster.HairColor.GetFloat("_SprayTint"));
     }
 }

@@ -16,66 +16,66 @@ public class EventTests
     public void J11_FromRoundFiveADisturbanceRunsWhileThePhotoIsHidden(int seed, string disturbance)
     {
         Commands c = FirstClient(seed: seed);
-        c.Run("set Main Camera.headcontrol.Round 5");
+        c.Do("set Main Camera.headcontrol.Round 5");
         for (int i = 0; i < 3; i++)
         {
             Aim(Hc.Head.FindChild("Head"));
-            c.Run("click", "frames 40");
+            c.Do("click", "frames 40");
         }
-        c.Run("frames 10", "mouse 100 500", "click", "frames 60");
+        c.Do("frames 10", "mouse 100 500", "click", "frames 60");
         Assert.Equal(disturbance, typeof(headcontrol).GetField("Event", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hc).ToString());
-        c.Run("frames 60");
+        c.Do("frames 60");
         Assert.False(Hc.MorveShow);
-        c.Run("aim PhotoFrame", "click", "frames 60");
+        c.Do("aim PhotoFrame", "click", "frames 60");
         switch (disturbance)
         {
             case "Morve":
                 Assert.True(Hc.MorveShow);
                 Assert.True(Played(Sound.Manager.atchoum));
                 for (int i = 0; i < 6; i++)
-                    c.Run("aim Morve", "click");
-                c.Run("frames 1");
+                    c.Do("aim Morve", "click");
+                c.Do("frames 1");
                 Assert.True(Hc.MorveAppear < 0.4f);
                 Assert.False(Hc.Morve.collider.enabled);
-                c.Run("frames 30");
+                c.Do("frames 30");
                 Assert.Equal(0, Hc.MorveAppear);
                 break;
             case "NewsPaper":
                 Assert.True(Hc.NewsPaper.position.y > -0.7f);
                 Assert.True(Hc.NewsPaper.collider.enabled);
                 for (int i = 0; i < 5; i++)
-                    c.Run("aim NewsPaper", "click");
-                c.Run("frames 60");
+                    c.Do("aim NewsPaper", "click");
+                c.Do("frames 60");
                 Assert.True(Hc.NewsPaper.position.y < -2.4f);
                 break;
             case "Mouche":
                 Assert.Equal(1, Hc.mouches[0].GetComponent<AudioSource>().volume);
-                c.Run("frames 300");
+                c.Do("frames 300");
                 Transform fly = Hc.mouches.First(m => m.position.x > -1.5f);
                 float y = fly.position.y;
                 Aim(fly);
-                c.Run("click", "frames 10");
+                c.Do("click", "frames 10");
                 Assert.True(Played(Sound.Manager.Splurt));
                 Assert.True(fly.position.y < y - 0.1f);
                 for (int i = 0; i < 300 && fly.position.x != -3; i++)
-                    c.Run("frames 1");
+                    c.Do("frames 1");
                 Assert.Equal(-3, fly.position.x);
                 break;
             case "BeardGrowth":
                 int shown = Hairs(Hc.Head).Count(h => h.renderer.enabled);
-                c.Run("frames 300");
+                c.Do("frames 300");
                 Assert.True(Hairs(Hc.Head).Count(h => h.renderer.enabled) > shown);
                 Assert.True(Played(Sound.Manager.Pop));
                 break;
             case "Mine":
-                c.Run("frames 300");
+                c.Do("frames 300");
                 Assert.True(Hc.MinePositions.Min(p => Vector3.Distance(p, Hc.MineTransform.position)) < 0.5f);
                 Assert.Equal(2, Hc.Life);
-                c.Run("aim Mine", "click");
+                c.Do("aim Mine", "click");
                 Assert.Equal(-10, Hc.MineTransform.position.x);
                 Assert.True(Hc.ShowLifeDamage);
                 Assert.True(Played(Sound.Manager.Explosions.mysound));
-                c.Run("frames 60");
+                c.Do("frames 60");
                 Assert.Equal(1, Hc.Life);
                 break;
         }

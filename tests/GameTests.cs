@@ -9,21 +9,21 @@ public class GameTests
     public void J1_TitleLauncherAndWelcomeBringTheFirstClient()
     {
         Commands c = Scene("game");
-        c.Run("frames 40");
+        c.Do("frames 40");
         Assert.Equal(GameState.Menu, Hc.gameState);
-        c.Run("aim Title", "click", "frames 10");
+        c.Do("aim Title", "click", "frames 10");
         Assert.Equal(GameState.Menu, Hc.gameState);
-        c.Run("frames 30");
+        c.Do("frames 30");
         Assert.Equal(GameState.Launcher, Hc.gameState);
-        c.Run("aim TutoActivate", "click");
+        c.Do("aim TutoActivate", "click");
         Assert.False(Hc.ShowTutorial);
         Assert.Equal("skip tutorial: yes", Get<GUIText>("TutoActivate").text);
-        c.Run("aim StartGameButton", "click", "frames 10");
+        c.Do("aim StartGameButton", "click", "frames 10");
         Assert.Equal(GameState.Game, Hc.gameState);
         Assert.True(Get<InterfaceScript>("TextBox").ShowTextBox);
         Assert.StartsWith("hey there !", Hc.textbox.GetChild(0).GetComponent<GUIText>().text);
         Assert.False(Hc.Playing);
-        c.Run("frames 30", "aim TextBox", "click", "frames 60");
+        c.Do("frames 30", "aim TextBox", "click", "frames 60");
         Assert.False(Get<InterfaceScript>("TextBox").ShowTextBox);
         Assert.True(Hc.Playing);
         Assert.True(Script_Photo.Instance.Show);
@@ -62,7 +62,7 @@ public class ClientTests
         Vector3 eye = face.LeftEye.localScale;
         Assert.InRange(eye.x, 0.06f, 0.1f);
         Assert.NotEqual(new Vector2(0, 0), face.Mouth.renderer.sharedMaterial.GetTextureOffset("_MainTex"));
-        c.Run("key X", "frames 1");
+        c.Do("key X", "frames 1");
         Assert.NotEqual(eye.x, face.LeftEye.localScale.x);
     }
 
@@ -73,7 +73,7 @@ public class ClientTests
         var shown = Hairs(Hc.Head).Where(h => h.renderer.enabled && AimAt(h)).ToList();
         Transform first = shown[0];
         AimAt(first);
-        c.Run("click");
+        c.Do("click");
         if (first.renderer.enabled)
             Assert.InRange(first.localScale.x, 0.2f, 0.3f + 1e-4f);
         else
@@ -81,11 +81,11 @@ public class ClientTests
         Assert.Equal(first.renderer.enabled, first.collider.enabled);
 
         Transform held = shown.Skip(1).First(h => AimAt(h.position + h.forward * 0.01f, h));
-        c.Run("down", "frames 60");
+        c.Do("down", "frames 60");
         Assert.False(held.renderer.enabled);
         Assert.Equal(0, held.localScale.x);
         Assert.True(Hc.FOV < 60);
-        c.Run("frames 30", "up", "frames 1");
+        c.Do("frames 30", "up", "frames 1");
         Assert.All(Hairs(Hc.Head).Where(h => Vector3.Distance(h.position, held.position) < 0.1f), h => Assert.False(h.renderer.enabled));
         Assert.Equal(0, Hc.ClientHurtTimes);
     }
@@ -100,7 +100,7 @@ public class PlayTests
         var face = Hc.Head.GetComponent<Script_HeadRandomizer>();
         Collider skull = Hc.Head.FindChild("Head").collider;
         Aim(skull);
-        c.Run("click", "frames 1");
+        c.Do("click", "frames 1");
         Assert.Equal(1, Hc.ClientHurtTimes);
         Assert.True(Hc.bloodparticles[0].GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Hc.PainParticle.GetComponent<ParticleSystem>().isPlaying);
@@ -109,11 +109,11 @@ public class PlayTests
         Assert.Equal(new Vector2(0.25f, 0.25f), face.LeftEye.renderer.sharedMaterial.GetTextureOffset("_MainTex"));
         Assert.False(skull.enabled);
         Assert.NotEqual(1, Hc.Head.localScale.y);
-        c.Run("frames 40");
+        c.Do("frames 40");
         Assert.True(skull.enabled);
         Assert.Equal(0, face.matskin.GetFloat("_HitForce"));
         Assert.NotEqual(new Vector2(0.25f, 0.25f), face.LeftEye.renderer.sharedMaterial.GetTextureOffset("_MainTex"));
-        c.Run("click", "frames 40", "click", "frames 60");
+        c.Do("click", "frames 40", "click", "frames 60");
         Assert.True(Hc.ShowLifeDamage);
         Assert.Equal(2, Hc.Life);
     }
@@ -122,33 +122,33 @@ public class PlayTests
     public void J5_TheSwitchButtonPicksTheSprayWhichRegrowsCutHairsTinted()
     {
         Commands c = FirstClient();
-        c.Run("aim PhotoFrame", "click", "frames 40");
+        c.Do("aim PhotoFrame", "click", "frames 40");
         Assert.Equal(0.2f, Get<GUITexture>("SwitchSpray").color.a, 3);
         Assert.Equal(1, Get<GUITexture>("SwitchCisor").color.a, 3);
-        c.Run("aim SwitchCisor", "click");
+        c.Do("aim SwitchCisor", "click");
         Assert.False(Hc.Spray);
-        c.Run("aim SwitchSpray", "click");
+        c.Do("aim SwitchSpray", "click");
         Assert.True(Hc.Spray);
         Assert.True(Played(Sound.Manager.ChangeTool));
         Assert.True(Played(Sound.Manager.PickUpSpray));
         Assert.True(Get<InterfaceScript>("SwitchSpray").Bounce < 1);
-        c.Run("frames 2");
+        c.Do("frames 2");
         Assert.Equal(1, Get<GUITexture>("SwitchSpray").color.a, 3);
         Assert.Equal(0.2f, Get<GUITexture>("SwitchCisor").color.a, 3);
-        c.Run("aim SwitchCisor", "click", "frames 2");
+        c.Do("aim SwitchCisor", "click", "frames 2");
         Assert.False(Hc.Spray);
 
         Transform hair = Hairs(Hc.Head).First(h => h.renderer.enabled && AimAt(h.position + h.forward * 0.01f, h));
         Cut(c, new[] { hair });
-        c.Run("aim SwitchSpray", "click");
+        c.Do("aim SwitchSpray", "click");
         AimAt(hair.position, Hc.Head);
-        c.Run("down", "frames 3");
+        c.Do("down", "frames 3");
         Assert.True(hair.renderer.enabled);
         Assert.InRange(hair.localScale.x, 0.2f, 0.5f);
         Assert.InRange(hair.renderer.sharedMaterial.GetFloat("_SprayTint"), 0.9f, 1);
         Assert.True(Hc.SprayParticle.GetComponent<ParticleSystem>().isPlaying);
         float grown = hair.localScale.x;
-        c.Run("frames 60", "up", "frames 70");
+        c.Do("frames 60", "up", "frames 70");
         Assert.InRange(hair.localScale.x, grown + 0.1f, 0.5f);
         Assert.Same(Script_BeardCaster.MainBeard.HairColor, hair.renderer.sharedMaterial);
     }
@@ -157,13 +157,13 @@ public class PlayTests
     public void J6_ArrowsTurnTheHeadByQuartersWithinTheirEnds()
     {
         Commands c = FirstClient();
-        c.Run("aim PhotoFrame", "click", "frames 40", "aim RightArrow", "click", "frames 60");
+        c.Do("aim PhotoFrame", "click", "frames 40", "aim RightArrow", "click", "frames 60");
         Assert.Equal(270, Hc.headrotate);
         Assert.Equal(270, Hc.Head.eulerAngles.y, 1);
         Assert.Equal(0.2f, Get<GUITexture>("RightArrow").color.a, 3);
-        c.Run("click");
+        c.Do("click");
         Assert.Equal(270, Hc.headrotate);
-        c.Run("aim LeftArrow", "click", "click", "click", "frames 2");
+        c.Do("aim LeftArrow", "click", "click", "click", "frames 2");
         Assert.Equal(90, Hc.headrotate);
         Assert.Equal(0.2f, Get<GUITexture>("LeftArrow").color.a, 3);
         Assert.Equal(1, Get<GUITexture>("RightArrow").color.a, 3);
@@ -174,14 +174,14 @@ public class PlayTests
     {
         Commands c = FirstClient(tutorial: true);
         Assert.True(Script_Photo.Instance.Show);
-        c.Run("frames 60");
+        c.Do("frames 60");
         Assert.Equal(1, Script_Photo.Instance.Position);
         Assert.Equal(0, Get<InterfaceScript>("ClickWhenReady").Position);
-        c.Run("aim PhotoFrame", "click", "frames 60");
+        c.Do("aim PhotoFrame", "click", "frames 60");
         Assert.False(Script_Photo.Instance.Show);
         Assert.Equal(0, Script_Photo.Instance.Position);
         Assert.Equal(1, Get<InterfaceScript>("ClickWhenReady").Position);
-        c.Run("aim PhotoFrame", "click", "frames 60");
+        c.Do("aim PhotoFrame", "click", "frames 60");
         Assert.True(Script_Photo.Instance.Show);
         Assert.Equal(0, Get<InterfaceScript>("ClickWhenReady").Position);
     }

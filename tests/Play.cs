@@ -20,7 +20,7 @@ static class Play
 
     static StringWriter output;
 
-    public static void Run(this Commands c, params string[] lines)
+    public static void Do(this Commands c, params string[] lines)
     {
         foreach (string line in lines)
         {
@@ -40,10 +40,10 @@ static class Play
     public static Commands FirstClient(bool tutorial = false, int seed = 1)
     {
         Commands c = Scene("game", seed);
-        c.Run("frames 40", "aim Title", "click", "frames 40");
+        c.Do("frames 40", "aim Title", "click", "frames 40");
         if (!tutorial)
-            c.Run("aim TutoActivate", "click");
-        c.Run("aim StartGameButton", "click", "frames 40", "aim TextBox", "click", "frames 60");
+            c.Do("aim TutoActivate", "click");
+        c.Do("aim StartGameButton", "click", "frames 40", "aim TextBox", "click", "frames 60");
         return c;
     }
 
@@ -83,7 +83,7 @@ static class Play
         {
             foreach (Transform hair in left)
                 if (hair.renderer.enabled && AimAt(hair))
-                    c.Run("click", "frames 2");
+                    c.Do("click", "frames 2");
             left.RemoveAll(h => !h.renderer.enabled);
         }
     }

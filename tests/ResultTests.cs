@@ -16,7 +16,7 @@ public class ResultTests
         var hairs = Hairs(Hc.Head);
         Cut(c, hairs.Where((h, k) => !goal[k]));
         Assert.All(hairs.Where((h, k) => goal[k]), h => Assert.True(h.renderer.enabled));
-        c.Run("aim ValidateButton", "click");
+        c.Do("aim ValidateButton", "click");
         Assert.Equal(GameState.ShowResults, Hc.gameState);
         return c;
     }
@@ -26,20 +26,20 @@ public class ResultTests
     {
         Commands c = GoodCut();
         var face = Hc.Head.GetComponent<Script_HeadRandomizer>();
-        c.Run("frames 35");
+        c.Do("frames 35");
         Assert.Equal(1, InterfaceScript.satisfactiongauge.Position);
         Assert.True(face.Satisfaction > 60);
         float shown = Hc.SatisfactionShow;
-        c.Run("frames 1");
+        c.Do("frames 1");
         Assert.Equal(shown + 70 / 60f, Hc.SatisfactionShow, 2);
-        c.Run("frames 100");
+        c.Do("frames 100");
         Assert.Equal(face.Satisfaction, Hc.SatisfactionShow);
         Assert.True(Hc.SparkleParticle.GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Played(Sound.Manager.GaugeFull));
         Assert.True(Hc.CoinTimer > 0);
         Assert.Equal(Hc.TimeCurve.Evaluate(1), Hc.Timer);
         Assert.Equal(3, Hc.Life);
-        c.Run("frames 200");
+        c.Do("frames 200");
         Assert.Equal(GameState.Game, Hc.gameState);
         Assert.Equal(2, Hc.Round);
         Assert.False(Hc.Validated);
@@ -51,7 +51,7 @@ public class ResultTests
     public void APoorResultBuzzesAndCostsALifeInsteadOfCoins()
     {
         Commands c = FirstClient(seed: 2);
-        c.Run("aim ValidateButton", "click", "frames 100");
+        c.Do("aim ValidateButton", "click", "frames 100");
         Assert.True(Hc.Head.GetComponent<Script_HeadRandomizer>().Satisfaction <= 60);
         Assert.True(Played(Sound.Manager.buzzer));
         Assert.True(Hc.ShowLifeDamage);
@@ -64,10 +64,10 @@ public class ResultTests
     public void TheTimerEndsTheClientOnlyOnceTheTutorialIsOff()
     {
         Commands c = FirstClient(tutorial: true);
-        c.Run("set Main Camera.headcontrol.Timer 0.5", "frames 60");
+        c.Do("set Main Camera.headcontrol.Timer 0.5", "frames 60");
         Assert.Equal(0.5f, Hc.Timer);
         Hc.ShowTutorial = false;
-        c.Run("frames 60");
+        c.Do("frames 60");
         Assert.True(Hc.Validated);
         Assert.Equal(GameState.ShowResults, Hc.gameState);
         Assert.True(Played(Sound.Manager.GameEnd));
@@ -77,7 +77,7 @@ public class ResultTests
     public void J9_CoinsFlyUpAndAClickOnOneBanksIt()
     {
         Commands c = GoodCut();
-        c.Run("frames 120");
+        c.Do("frames 120");
         var coins = Engine.Objects.Where(g => g.name == "Coin(Clone)").ToList();
         Assert.NotEmpty(coins);
         Assert.True(coins[0].GetComponent<Rigidbody>().velocity.y > 0);
@@ -85,16 +85,16 @@ public class ResultTests
         var blink = new System.Collections.Generic.HashSet<float>();
         for (int i = 0; i < 10; i++)
         {
-            c.Run("frames 1");
+            c.Do("frames 1");
             blink.Add(Get<GUIText>("GrabCoins").color.r);
         }
         Assert.Equal(2, blink.Count);
         Aim(coins[0].transform);
-        c.Run("click");
+        c.Do("click");
         Assert.Equal(1, Hc.MyScore);
         Assert.False(coins[0]);
         Assert.True(Played(Sound.Manager.GetCoin));
-        c.Run("frames 240");
+        c.Do("frames 240");
         Assert.DoesNotContain(Engine.Objects, g => g.name == "Coin(Clone)");
     }
 
@@ -106,36 +106,36 @@ public class ResultTests
         for (int i = 0; i < 3; i++)
         {
             Aim(skull);
-            c.Run("click", "frames 40");
+            c.Do("click", "frames 40");
         }
         Assert.True(Hc.ShowLifeDamage);
         Assert.Equal(2, Hc.Life);
         Assert.True(GameObject.Find("Warning").transform.localScale.x > 0.5f);
         float timer = Hc.Timer;
-        c.Run("mouse 100 500", "click");
+        c.Do("mouse 100 500", "click");
         Assert.False(Hc.ShowLifeDamage);
         Assert.InRange(Hc.Timer, timer + 2.9f, timer + 3);
         Assert.Equal(0, Hc.ClientHurtTimes);
 
-        c.Run("frames 60", "set Main Camera.headcontrol.Life 1");
+        c.Do("frames 60", "set Main Camera.headcontrol.Life 1");
         skull = Hc.Head.FindChild("Head");
         for (int i = 0; i < 3; i++)
         {
             Aim(skull);
-            c.Run("click", "frames 40");
+            c.Do("click", "frames 40");
         }
         Assert.Equal(0, Hc.Life);
         Assert.Equal(GameState.GameOver, Hc.gameState);
         float y = Hc.Head.position.y;
-        c.Run("frames 90");
+        c.Do("frames 90");
         Assert.True(Hc.Head.position.y < y - 1);
         Assert.True(Played(Sound.Manager.Explosions.mysound));
         Assert.Equal("Game Over !\nYou got 0 coins.\n\nHigh Score: 0", Hc.textbox.GetChild(0).GetComponent<GUIText>().text);
-        c.Run("aim TextBox", "click", "frames 60");
+        c.Do("aim TextBox", "click", "frames 60");
         Assert.Equal(GameState.Menu, Hc.gameState);
         Assert.Equal(3, Hc.Life);
         Assert.Equal(1, Get<InterfaceScript>("InterPub").Position);
-        c.Run("aim InterPub", "click", "frames 60");
+        c.Do("aim InterPub", "click", "frames 60");
         Assert.False(Hc.ShowInterPub);
         Assert.Equal(0, Get<InterfaceScript>("InterPub").Position);
         Assert.Equal(1, Get<InterfaceScript>("Title").Position);

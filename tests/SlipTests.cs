@@ -9,10 +9,10 @@ public class SlipTests
     public void ADragThatStartsOnTheBackgroundTurnsTheHead()
     {
         Commands c = FirstClient();
-        c.Run("mouse 100 500", "down", "frames 2", "mouse 300 500", "frames 2");
+        c.Do("mouse 100 500", "down", "frames 2", "mouse 300 500", "frames 2");
         Assert.True(Hc.grab);
         Assert.Equal(140, Hc.headrotate, 3);
-        c.Run("up", "frames 2");
+        c.Do("up", "frames 2");
         Assert.False(Hc.grab);
     }
 
@@ -20,7 +20,7 @@ public class SlipTests
     public void InTheLauncherTheBackgroundSettlesOnTheMenuColours()
     {
         Commands c = Scene("game");
-        c.Run("frames 40", "aim Title", "click", "frames 600");
+        c.Do("frames 40", "aim Title", "click", "frames 600");
         Assert.Equal(GameState.Launcher, Hc.gameState);
         Color now = Hc.backmat.GetColor("_Color1");
         Assert.Equal(Hc.colmenu1.r, now.r, 2);
@@ -33,7 +33,7 @@ public class SlipTests
         Commands c = FirstClient();
         Cut(c, Hairs(Hc.Head));
         Assert.DoesNotContain(Hairs(Hc.Head), h => h.renderer.enabled);
-        c.Run("aim ValidateButton", "click", "frames 200", "click", "frames 120");
+        c.Do("aim ValidateButton", "click", "frames 200", "click", "frames 120");
         Assert.Equal(2, Hc.Life);
         Assert.True(Hc.Playing);
         var shown = Hairs(Hc.Head).Where(h => h.renderer.enabled).ToList();
