@@ -17,7 +17,7 @@ public class HudTests
         Assert.Same(Sound.Manager.ButtonClick.mysound, first.clip);
         Assert.True(first.isPlaying);
         Assert.Empty(Sound.Manager.Soundprefabs);
-        c.Do("frames 30");
+        c.Do("frames 60");
         Assert.False(first.isPlaying);
         Assert.Equal(new[] { first.transform }, Sound.Manager.Soundprefabs);
         c.Do("aim TutoActivate", "click");

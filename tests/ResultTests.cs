@@ -16,7 +16,7 @@ public class ResultTests
         var hairs = Hairs(Hc.Head);
         Cut(c, hairs.Where((h, k) => !goal[k]));
         Assert.All(hairs.Where((h, k) => goal[k]), h => Assert.True(h.renderer.enabled));
-        c.Do("aim ValidateButton", "click");
+        c.Do("aim PhotoFrame", "click", "frames 40", "aim ValidateButton", "click");
         Assert.Equal(GameState.ShowResults, Hc.gameState);
         return c;
     }
@@ -51,7 +51,7 @@ public class ResultTests
     public void APoorResultBuzzesAndCostsALifeInsteadOfCoins()
     {
         Commands c = FirstClient(seed: 2);
-        c.Do("aim ValidateButton", "click", "frames 100");
+        c.Do("aim PhotoFrame", "click", "frames 40", "aim ValidateButton", "click", "frames 100");
         Assert.True(Hc.Head.GetComponent<Script_HeadRandomizer>().Satisfaction <= 60);
         Assert.True(Played(Sound.Manager.buzzer));
         Assert.True(Hc.ShowLifeDamage);
@@ -131,7 +131,7 @@ public class ResultTests
         Assert.True(Hc.Head.position.y < y - 1);
         Assert.True(Played(Sound.Manager.Explosions.mysound));
         Assert.Equal("Game Over !\nYou got 0 coins.\n\nHigh Score: 0", Hc.textbox.GetChild(0).GetComponent<GUIText>().text);
-        c.Do("aim TextBox", "click", "frames 60");
+        c.Do("frames 40", "aim TextBox", "click", "frames 60");
         Assert.Equal(GameState.Menu, Hc.gameState);
         Assert.Equal(3, Hc.Life);
         Assert.Equal(1, Get<InterfaceScript>("InterPub").Position);

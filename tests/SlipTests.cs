@@ -33,7 +33,7 @@ public class SlipTests
         Commands c = FirstClient();
         Cut(c, Hairs(Hc.Head));
         Assert.DoesNotContain(Hairs(Hc.Head), h => h.renderer.enabled);
-        c.Do("aim ValidateButton", "click", "frames 200", "click", "frames 120");
+        c.Do("aim PhotoFrame", "click", "frames 40", "aim ValidateButton", "click", "frames 300");
         Assert.Equal(2, Hc.Life);
         Assert.True(Hc.Playing);
         var shown = Hairs(Hc.Head).Where(h => h.renderer.enabled).ToList();

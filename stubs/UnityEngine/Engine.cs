@@ -133,10 +133,12 @@ namespace UnityEngine
         }
 
         // The GUI element under the pointer (the one nearest the front), else the object of the
-        // nearest collider that the main camera sees there.
+        // nearest collider that the main camera sees there; nothing off the screen.
         public static GameObject Clicked()
         {
             Vector2 p = Input.mousePosition;
+            if (!new Rect(0, 0, Screen.width, Screen.height).Contains(p))
+                return null;
             GUIElement gui = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<GUIElement>())
                 .Where(e => e.enabled && e.PixelRect.Contains(p)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
             if (gui)
