@@ -186,3 +186,17 @@ public class PlayTests
         Assert.Equal(0, Get<InterfaceScript>("ClickWhenReady").Position);
     }
 }
+
+public class TransitionTests
+{
+    [Fact]
+    public void ATransitionIsRefusedWhileAnotherRuns()
+    {
+        Commands c = Scene("game");
+        c.Do("frames 40", "aim Title", "click", "frames 5", "click");
+        Assert.True(Hc.Transition < 0.3f);
+        Assert.Single(Engine.Objects, g => g.name == "SoundSource(Clone)");
+        c.Do("frames 20");
+        Assert.Equal(GameState.Launcher, Hc.gameState);
+    }
+}

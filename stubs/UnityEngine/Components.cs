@@ -37,7 +37,6 @@ namespace UnityEngine
         public Color GetColor(string property) { return Get<Color>(property); }
         public void SetVector(string property, Vector3 v) { values[property] = v; }
         public void SetTexture(string property, Texture v) { values[property] = v; }
-        public Texture GetTexture(string property) { return Get<Texture>(property); }
         public void SetTextureOffset(string property, Vector2 v) { values[property + "_ST"] = v; }
         public Vector2 GetTextureOffset(string property) { return Get<Vector2>(property + "_ST"); }
     }
@@ -165,7 +164,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public float mass = 1;
         Vector3 force;
 
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -178,7 +176,7 @@ namespace UnityEngine
                 force = Vector3.zero;
                 return;
             }
-            velocity += (force / mass + Physics.gravity) * dt;
+            velocity += (force + Physics.gravity) * dt;
             force = Vector3.zero;
             transform.position += velocity * dt;
             if (angularVelocity.magnitude > 0)

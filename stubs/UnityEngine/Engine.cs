@@ -112,7 +112,6 @@ namespace UnityEngine
             foreach (GameObject g in doomed)
                 Remove(g);
             doomed.Clear();
-            Time.time += Time.deltaTime;
             if (pendingLevel >= 0)
             {
                 int level = pendingLevel;
@@ -156,7 +155,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.Step; } }
-        public static float time { get; internal set; }
     }
 
     public static class Screen
