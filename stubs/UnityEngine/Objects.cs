@@ -87,7 +87,7 @@ namespace UnityEngine
 
         static bool Saved(FieldInfo f)
         {
-            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly;
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly;
         }
 
         static object DeepCopy(object v, Dictionary<Object, Object> map)
@@ -110,7 +110,7 @@ namespace UnityEngine
                     n.Add(DeepCopy(e, map));
                 return n;
             }
-            if (!v.GetType().IsSerializable)
+            if (!v.GetType().IsDefined(typeof(SerializableAttribute)))
                 return v;
             object c = Activator.CreateInstance(v.GetType(), true);
             foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
