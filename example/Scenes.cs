@@ -128,6 +128,7 @@ public static class Scenes
         hc.bloodparticles = Enumerable.Range(1, 3).Select(i => Particles("Blood" + i).transform).ToArray();
         hc.tubes = new[] { -2f, 2f }.Select(x => Render(Obj("Tube", new Vector3(x, -1, 0)), "tube").transform).ToArray();
         hc.GodRays = Render(Obj("GodRays", new Vector3(0, 0, 2)), "godrays").transform;
+        hc.IconSelect = Render(Obj("IconSelect", new Vector3(0, 1, -1)), "icon").transform;
         hc.CoinHighLight = Render(Obj("CoinHighLight", new Vector3(0, 0.5f, -1.5f)), "coinlight").transform;
         hc.MatGauge = Render(Obj("Gauge", new Vector3(0, -1.2f, 1)), "gauge").sharedMaterial;
         var coin = Obj("Coin", Vector3.zero, prefabs.transform, "Coin");
@@ -300,22 +301,17 @@ public static class Scenes
         Script<ChildScript>(Tuft("Part", 1.5f, "Hair"));
         Script<ChildScript0>(Tuft("Part0", 4.5f, "hair"));
         Script<ChildScript2>(Tuft("Part2", -1.5f, "hair"));
-        var c0 = Script<headcontrol0>(Obj("HeadControl0", Vector3.zero));
-        c0.head = tete0;
-        c0.headbounce = Curve(0, 0.2f, 0.5f, -0.1f, 1, 0);
-        c0.barbe = barbe;
-        c0.TimerScissorLimit = 0.5f;
-        c0.compteur = Text(Obj("compteur0", Vector3.zero), "", new Vector2(20, 580));
-        c0.score = Text(Obj("score0", Vector3.zero), "", new Vector2(20, 560));
-        c0.info = Text(Obj("info0", Vector3.zero), "", new Vector2(20, 540));
-        var c2 = Script<headcontrol2>(Obj("HeadControl2", Vector3.zero));
-        c2.head = tete2;
-        c2.headbounce = c0.headbounce;
-        c2.barbe = barbe;
-        c2.TimerScissorLimit = 0.5f;
-        c2.compteur = Text(Obj("compteur2", Vector3.zero), "", new Vector2(600, 580));
-        c2.score = Text(Obj("score2", Vector3.zero), "", new Vector2(600, 560));
-        c2.info = Text(Obj("info2", Vector3.zero), "", new Vector2(600, 540));
+        // headcontrol0 and headcontrol2 share their fields; each drives its own head.
+        foreach (var (control, head, n, x) in new (dynamic, Transform, string, float)[] { (Script<headcontrol0>(Obj("HeadControl0", Vector3.zero)), tete0, "0", 20), (Script<headcontrol2>(Obj("HeadControl2", Vector3.zero)), tete2, "2", 600) })
+        {
+            control.head = head;
+            control.headbounce = Curve(0, 0.2f, 0.5f, -0.1f, 1, 0);
+            control.barbe = barbe;
+            control.TimerScissorLimit = 0.5f;
+            control.compteur = Text(Obj("compteur" + n, Vector3.zero), "", new Vector2(x, 580));
+            control.score = Text(Obj("score" + n, Vector3.zero), "", new Vector2(x, 560));
+            control.info = Text(Obj("info" + n, Vector3.zero), "", new Vector2(x, 540));
+        }
         var single = Script<Script_HeadControl>(Obj("HeadControl", Vector3.zero));
         single.Head = tete;
         single.HeadStretch = Curve(0, 0.3f, 0.5f, -0.1f, 1, 0);

@@ -133,7 +133,7 @@ namespace UnityEngine
 
         // The GUI element under the pointer (the one nearest the front), else the object of the
         // nearest collider that the main camera sees there; nothing off the screen.
-        public static GameObject Clicked()
+        static GameObject Clicked()
         {
             Vector2 p = Input.mousePosition;
             if (!new Rect(0, 0, Screen.width, Screen.height).Contains(p))
