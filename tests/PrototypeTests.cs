@@ -75,6 +75,19 @@ public class PrototypeTests
     }
 
     [Fact]
+    public void OnlyTheActivePrototypeHeadCountsDownAndCuts()
+    {
+        Commands c = Scene("prototype");
+        c.Do("set headcontrol.IsActive 2", "frames 60");
+        Assert.Equal("", Get<GUIText>("compteur0").text);
+        Assert.NotEqual("", Get<GUIText>("compteur2").text);
+        Transform hair = GameObject.Find("tete0").transform.GetChild(0);
+        Aim(hair);
+        c.Do("click", "frames 1");
+        Assert.Equal(1, hair.localScale.x);
+    }
+
+    [Fact]
     public void J16_TheSingleHeadLosesClickedHairsSpinsOnADragAndStretchesOnSpace()
     {
         Commands c = Scene("prototype");

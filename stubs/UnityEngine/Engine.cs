@@ -163,7 +163,7 @@ namespace UnityEngine
         public static int height = 600;
     }
 
-    public enum KeyCode { None, Space, H, X, LeftArrow, RightArrow }
+    public enum KeyCode { Space, H, X }
 
     // Presses the host makes are seen from the next frame; Down and Up last one frame.
     public static class Input
