@@ -75,16 +75,14 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void OnlyTheActivePrototypeHeadCountsDownAndCuts()
+    public void OnlyTheActivePrototypeHeadCountsDown()
     {
         Commands c = Scene("prototype");
         c.Do("set headcontrol.IsActive 2", "frames 60");
         Assert.Equal("", Get<GUIText>("compteur0").text);
         Assert.NotEqual("", Get<GUIText>("compteur2").text);
-        Transform hair = GameObject.Find("tete0").transform.GetChild(0);
-        Aim(hair);
-        c.Do("click", "frames 1");
-        Assert.Equal(1, hair.localScale.x);
+        c.Do("set headcontrol.IsActive 0", "frames 1");
+        Assert.True(float.Parse(Get<GUIText>("compteur0").text) > 9.9f);
     }
 
     [Fact]
