@@ -128,7 +128,7 @@ public class Commands
         else
         {
             GameObject g = Find(string.Join(".", parts.Take(parts.Length - 2)));
-            target = g.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(s => s.gameObject == g && s.GetType().Name == parts[parts.Length - 2])
+            target = g.GetComponents<MonoBehaviour>().FirstOrDefault(s => s.GetType().Name == parts[parts.Length - 2])
                 ?? throw new ArgumentException(g.name + " has no script " + parts[parts.Length - 2]);
             field = target.GetType().GetField(parts[parts.Length - 1]);
         }
@@ -146,7 +146,7 @@ public class Commands
 
     void Inspect(GameObject g)
     {
-        foreach (MonoBehaviour s in g.GetComponentsInChildren<MonoBehaviour>().Where(s => s.gameObject == g))
+        foreach (MonoBehaviour s in g.GetComponents<MonoBehaviour>())
             foreach (FieldInfo f in s.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.DeclaringType.Assembly != typeof(Engine).Assembly))
                 output.WriteLine($"{s.GetType().Name}.{f.Name} = {Format(f.GetValue(s))}");
         if (g.GetComponent<GUIText>())

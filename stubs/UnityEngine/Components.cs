@@ -70,8 +70,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Vector3 center;
 
-        internal bool Live { get { return enabled && gameObject.activeInHierarchy; } }
-
         // The distance along the ray where it enters this collider, or -1.
         internal abstract float Enter(Ray ray, out Vector3 normal);
         internal abstract bool Overlaps(Vector3 point, float radius);
@@ -190,7 +188,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get { return Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled); }
+            get { return Engine.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
         }
 
         float TanHalf { get { return (float)Math.Tan(fieldOfView * Math.PI / 360); } }

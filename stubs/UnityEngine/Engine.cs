@@ -78,23 +78,24 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Scripts()
+        // The components of type T on active objects, in the order their objects were made.
+        internal static IEnumerable<T> Active<T>()
         {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToArray();
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
         // One frame: Start for new scripts, bodies, the click, Update, audio, then what was destroyed goes.
         public static void Frame()
         {
             Input.BeginFrame();
-            IEnumerable<MonoBehaviour> scripts = Scripts();
+            IEnumerable<MonoBehaviour> scripts = Active<MonoBehaviour>().Where(s => s.enabled).ToArray();
             foreach (MonoBehaviour s in scripts)
                 if (!s.started && s)
                 {
                     s.started = true;
                     Send(s, "Start");
                 }
-            foreach (Rigidbody b in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
+            foreach (Rigidbody b in Active<Rigidbody>())
                 b.Step(Time.deltaTime);
             if (Input.GetMouseButtonDown(0))
             {
@@ -138,8 +139,7 @@ namespace UnityEngine
             Vector2 p = Input.mousePosition;
             if (!new Rect(0, 0, Screen.width, Screen.height).Contains(p))
                 return null;
-            GUIElement gui = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<GUIElement>())
-                .Where(e => e.enabled && e.PixelRect.Contains(p)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
+            GUIElement gui = Active<GUIElement>().Where(e => e.enabled && e.PixelRect.Contains(p)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
             if (gui)
                 return gui.gameObject;
             Camera cam = Camera.main;
@@ -214,7 +214,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider> Live(int mask)
         {
-            return Engine.objects.Where(g => (mask & (1 << g.layer)) != 0 && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
+            return Engine.Active<Collider>().Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
