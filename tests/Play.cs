@@ -11,7 +11,7 @@ static class Play
     public static Commands Scene(string name, int seed = 1)
     {
         headcontrol.IsActive = 1;
-        headcontrol0.isSpray = false;
+        headcontrol0.isSpray = headcontrol2.isSpray = false;
         UnityEngine.Random.seed = seed;
         Scenes.Load(name);
         output = new StringWriter();
