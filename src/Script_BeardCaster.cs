@@ -156,13 +156,6 @@ public class Script_BeardCaster : MonoBehaviour
 		}
 		
 		
-		if (EditMode)
-		{
-			foreach (Transform h in HairList)
-			{
-				h.collider.enabled=true;
-			}
-		}
 		// In play, only visible hairs get a collider, so clicks and scoring rays only meet hairs
 		// that are shown.
 		if (!EditMode )
@@ -183,6 +176,13 @@ public class Script_BeardCaster : MonoBehaviour
             // pattern and then restores the live start and goal beards.
             ComputeRayPatterns();
         }
+		if (EditMode)
+		{
+			foreach (Transform h in HairList)
+			{
+				h.collider.enabled=true;
+			}
+		}
 	}
 	void Update()
     {

@@ -774,7 +774,7 @@ public class headcontrol : MonoBehaviour
             else if (!gameover && grab)
             {
                 timer = 0f;
-                headrotate += (lastmousepos.x - Input.mousePosition.x) / 5f;
+                headrotate = Mathf.Repeat(headrotate + (lastmousepos.x - Input.mousePosition.x) / 5f, 360f);
                 lastmousepos = Input.mousePosition;
                 if (!Input.GetMouseButton(0))
                 {
@@ -788,7 +788,7 @@ public class headcontrol : MonoBehaviour
 				Vector3 euler = Head.rotation.eulerAngles;
                 Vector3 qt = new Vector3(euler.x, headrotate, euler.z);
                 // Head yaw eases a quarter of the way toward headrotate each frame. This is done
-                // on raw Euler angles, so wrap-around near 0/360 can take the long way round.
+                // on Euler angles (0..360), where the drag keeps headrotate, so the head comes to rest.
                 Vector3 le = euler + (qt - euler) / 4;
                 Head.rotation = Quaternion.Euler(le);
             }

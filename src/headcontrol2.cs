@@ -29,9 +29,11 @@ public class headcontrol2: MonoBehaviour
     private int idclone = 0; //variable utilise pour nommer les clones de facon unique
     public List<GameObject> liste = new List<GameObject>();
     public float TimerScissorLimit = 1000;
+    private Vector3 startposition; // position initiale du bonhomme
     void Start()
     {
         nbhair = head.childCount;
+        startposition = head.position;
         info.text = string.Empty;
     }
 
@@ -98,7 +100,7 @@ public class headcontrol2: MonoBehaviour
                     // already taken off the count when they were cut.
                     for (int i = 0; i < head.childCount; i++)
                     {
-                        head.transform.position = new Vector3(0, 1.5f, 0); // je remets le bonhomme a sa position initiale
+                        head.transform.position = startposition; // je remets le bonhomme a sa position initiale
                         head.GetChild(i).renderer.enabled = true;
                         head.GetChild(i).collider.enabled = true;
                         head.GetChild(i).collider.transform.localScale = Vector3.one; // je reactive les collider

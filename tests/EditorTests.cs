@@ -8,7 +8,7 @@ public class EditorTests
     [Fact]
     public void J14_TheEditorHidesShowsReadsAndStoresPatterns()
     {
-        Commands c = Scene("editor");
+        Commands c = Scene("editor", 2);
         c.Do("frames 5");
         var editor = GameObject.Find("EditHead").transform;
         var caster = editor.FindChild("BeardCaster").GetComponent<Script_BeardCaster>();
@@ -21,7 +21,10 @@ public class EditorTests
         c.Do("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 3", "set EditHead/BeardCaster.Script_BeardCaster.Read true", "frames 1");
         bool[] goatee = caster.beardPatterns[2].Pattern;
         Assert.Equal(goatee, hairs.Select(h => h.renderer.enabled));
-        Transform hair = hairs.First(h => h.renderer.enabled && AimAt(h));
+        // A goatee hair outside the client's start beard keeps its collider in the editor.
+        bool[] start = caster.beardPatterns[Hc.StartBeard].Pattern;
+        Assert.NotEqual(0, Hc.StartBeard);
+        Transform hair = hairs.First(h => h.renderer.enabled && !start[hairs.IndexOf(h)] && AimAt(h));
         int k = hairs.IndexOf(hair);
         c.Do("down 1", "frames 1", "up 1", "frames 1");
         Assert.False(hair.renderer.enabled);

@@ -167,6 +167,12 @@ public class PlayTests
         Assert.Equal(90, Hc.headrotate);
         Assert.Equal(0.2f, Get<GUITexture>("LeftArrow").color.a, 3);
         Assert.Equal(1, Get<GUITexture>("RightArrow").color.a, 3);
+
+        // Two drags from the background across the screen: headrotate stays in 0..360 and the head comes to rest.
+        c.Do("mouse 790 300", "down", "frames 1", "mouse 10 300", "frames 1", "up", "frames 1");
+        c.Do("mouse 790 300", "down", "frames 1", "mouse 10 300", "frames 1", "up", "frames 100");
+        Assert.Equal(42, Hc.headrotate, 1);
+        Assert.Equal(42, Hc.Head.eulerAngles.y, 1);
     }
 
     [Fact]

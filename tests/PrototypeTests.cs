@@ -23,6 +23,7 @@ public class PrototypeTests
         Assert.InRange(float.Parse(Get<GUIText>("compteur" + suffix).text), 8.9f, 9.1f);
         Assert.Equal("0", Get<GUIText>("score" + suffix).text);
         int hairs = head.childCount;
+        Vector3 start = head.position;
         Assert.Equal(hairs, Field(script, "nbhair"));
 
         Transform snipped = head.GetChild(0), shaved = head.GetChild(1);
@@ -60,7 +61,7 @@ public class PrototypeTests
         c.Do("frames 20");
         Assert.True(head.position.x < -0.5f);
         c.Do("frames 40");
-        Assert.Equal(new Vector3(0, 1.5f, 0), head.position);
+        Assert.Equal(start, head.position);
         Assert.False(beard);
         Assert.Equal(hairs, Field(script, "nbhair"));
         Assert.All(Enumerable.Range(0, hairs).Select(head.GetChild), h => Assert.True(h.renderer.enabled && h.collider.enabled));
