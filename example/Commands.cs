@@ -141,7 +141,7 @@ public class Commands
 
     static Type ScriptType(string name)
     {
-        return typeof(headcontrol).Assembly.GetTypes().FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no class " + name);
+        return typeof(headcontrol).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetExportedTypes()).FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no class " + name);
     }
 
     void Inspect(GameObject g)
@@ -151,6 +151,17 @@ public class Commands
                 output.WriteLine($"{s.GetType().Name}.{f.Name} = {Format(f.GetValue(s))}");
         if (g.GetComponent<GUIText>())
             output.WriteLine("text = " + g.GetComponent<GUIText>().text.Replace("\n", "\\n"));
+        if (g.GetComponent<GUIElement>())
+            output.WriteLine($"rect = {Engine.ScreenRect(g.GetComponent<GUIElement>())}");
+        GUITexture picture = g.GetComponent<GUITexture>();
+        if (picture)
+            output.WriteLine($"texture = {Format(picture.texture)}, alpha {Format(picture.color.a)}");
+        Renderer renderer = g.GetComponent<Renderer>();
+        if (renderer)
+            output.WriteLine("materials = " + string.Join(", ", renderer.sharedMaterials.Select(m => $"{Format(m)} queue {(m ? m.renderQueue : 0)}")));
+        AudioSource audio = g.GetComponent<AudioSource>();
+        if (audio)
+            output.WriteLine($"audio = {Format(audio.clip)}, volume {Format(audio.volume)}, {(audio.isPlaying ? "playing" : "stopped")}");
         output.WriteLine($"position = {g.transform.position}");
         output.WriteLine($"localScale = {g.transform.localScale}");
     }

@@ -36,7 +36,7 @@ public static class Scenes
         var hc = Script<headcontrol>(cam);
         var photoCam = Obj("PhotoCam", cam.transform.position);
         photoCam.AddComponent<Camera>();
-        photoCam.AddComponent<AudioSource>();
+        photoCam.AddComponent<AudioSource>().loop = true;
         hc.PhotoCam = photoCam.transform;
         hc.Musics = new[] { Clip("menu music", 120), Clip("game music", 120) };
         hc.TimeCurve = Curve(0, 60, 10, 30, 20, 20);
@@ -78,12 +78,15 @@ public static class Scenes
         var box = Element("TextBox", UI.TextBox, new Vector2(), new Vector2());
         box.transform.position = new Vector3(-1.1f, 0, 0);
         Panel(box, Tex("textbox"), new Rect(100, 150, 600, 300));
-        Text(Obj("Text", Vector3.zero, box.transform), "", new Vector2(120, 430));
+        // The box's text keeps its own offset (UIelement Null) and moves with the box.
+        Script<InterfaceScript>(Text(Obj("Text", Vector3.zero, box.transform), "", new Vector2(120, 430)).gameObject).UIelement = UI.Null;
         hc.textbox = box.transform;
         var validate = Element("ValidateButton", UI.ValidateButton, new Vector2(700, -150), new Vector2(700, 20));
         Panel(validate, Tex("chrono"), new Rect(700, -150, 80, 80));
-        Text(validate, "", new Vector2(700, -150));
-        validate.GetComponent<InterfaceScript>().refer = Shadow("ValidateShadow", UI.SwitchShadow, validate);
+        // The seconds left are a ValidateButton element of their own, clicked like the picture.
+        var seconds = Element("ValidateSeconds", UI.ValidateButton, new Vector2(700, -150), new Vector2(700, 20));
+        Text(seconds, "", new Vector2(700, -150));
+        validate.GetComponent<InterfaceScript>().refer = seconds.GetComponent<InterfaceScript>().refer = Shadow("ValidateShadow", UI.SwitchShadow, validate);
         foreach (var (name, texture, y) in new[] { ("SwitchCisor", cisor, 20f), ("SwitchSpray", spray, 110f) })
         {
             var tool = Element(name, UI.SwitchTool, new Vector2(-150, y), new Vector2(20, y));
@@ -138,7 +141,10 @@ public static class Scenes
         hc.CoinPrefab = coin.transform;
         hc.mouches = Enumerable.Range(0, 3).Select(i => Obj("Mouche" + (i + 1), new Vector3(-3, 0.5f + i * 0.4f, -1.5f), null, "Mouche")).ToArray()
             .Select(g => { Sphere(g, 0.08f); Render(g, "fly"); return g.transform; }).ToArray();
-        hc.mouches[0].gameObject.AddComponent<AudioSource>().clip = Clip("buzz", 1);
+        var buzz = hc.mouches[0].gameObject.AddComponent<AudioSource>();
+        buzz.clip = Clip("buzz", 1);
+        buzz.loop = true;
+        buzz.Play();
         var news = Obj("NewsPaper", new Vector3(0, -2.5f, -1.6f), null, "NewsPaper");
         Box(news, new Vector3(1.5f, 1, 0.05f));
         Render(news, "newspaper");

@@ -51,6 +51,7 @@ public class EventTests
             case "Mouche":
                 Assert.Equal(1, Hc.mouches[0].GetComponent<AudioSource>().volume);
                 c.Do("frames 300");
+                Assert.True(Hc.mouches[0].GetComponent<AudioSource>().isPlaying);
                 Transform fly = Hc.mouches.First(m => m.position.x > -1.5f);
                 float y = fly.position.y;
                 Aim(fly);

@@ -33,7 +33,7 @@ public class HudTests
     {
         Commands c = FirstClient();
         c.Do("frames 30");
-        Assert.Equal(Mathf.Ceil(Hc.Timer).ToString(), Get<GUIText>("ValidateButton").text);
+        Assert.Equal(Mathf.Ceil(Hc.Timer).ToString(), Get<GUIText>("ValidateSeconds").text);
         Assert.Equal("Satisfaction:\n0", Get<GUIText>("Satisfaction").text);
         Assert.Equal(1, Get<InterfaceScript>("PhotoInfo").Position);
         Texture chrono = Get<GUITexture>("ValidateButton").texture;
@@ -47,7 +47,7 @@ public class HudTests
         }
         Assert.DoesNotContain(chrono, seen);
         Assert.Equal(2, seen.Count);
-        Assert.Equal("10", Get<GUIText>("ValidateButton").text);
+        Assert.Equal("10", Get<GUIText>("ValidateSeconds").text);
         c.Do("aim PhotoFrame", "click", "frames 60");
         Assert.Equal(0, Get<InterfaceScript>("PhotoInfo").Position);
         Assert.Equal(1, Get<InterfaceScript>("ValidateButton").Position);
@@ -55,13 +55,17 @@ public class HudTests
         Assert.Equal(1, Get<InterfaceScript>("SwitchSpray").Position);
         Assert.Equal(Get<GUITexture>("SwitchSpray").pixelInset.x + 4, Get<GUITexture>("SwitchSprayShadow").pixelInset.x);
 
+
+        // On Android every element is rescaled once at its start, and the box's text moves with its box.
+        const float ratio = 3.3128834f;
+        c = Scene("game");
+        c.Do("set Application.platform Android", "set Screen.width 2650", "set Screen.height 1988", "frames 1");
         var title = Get<InterfaceScript>("Title");
-        Rect inset = title.guiTexture.pixelInset;
-        title.ReScale(3.3128834f);
-        Assert.Equal(inset.width * 3.3128834f, title.guiTexture.pixelInset.width, 2);
-        Assert.Equal(200 * 3.3128834f, title.OffPos.x, 2);
-        var label = Get<InterfaceScript>("TutoActivate");
-        label.ReScale(3.3128834f);
-        Assert.Equal(48, label.guiText.fontSize);
+        Assert.Equal(400 * ratio, title.guiTexture.pixelInset.width, 2);
+        Assert.Equal(200 * ratio, title.OffPos.x, 2);
+        Assert.Equal(48, Get<GUIText>("TutoActivate").fontSize);
+        Assert.Equal(700 * ratio, Get<InterfaceScript>("ValidateButton").OnPos.x, 2);
+        Assert.Equal(4 * ratio, Get<InterfaceScript>("ValidateShadow").OnPos.x - Get<InterfaceScript>("ValidateButton").OnPos.x, 2);
+        Assert.Equal(120 * ratio, Get<GUIText>("Text").pixelOffset.x, 2);
     }
 }

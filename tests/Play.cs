@@ -12,6 +12,9 @@ static class Play
     {
         headcontrol.IsActive = 1;
         headcontrol0.isSpray = headcontrol2.isSpray = false;
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Screen.width = 800;
+        Screen.height = 600;
         UnityEngine.Random.seed = seed;
         Scenes.Load(name);
         output = new StringWriter();

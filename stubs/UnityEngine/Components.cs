@@ -212,6 +212,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1;
         public float volume = 1;
+        public bool loop;
         float played;
         bool playing;
 
@@ -224,7 +225,12 @@ namespace UnityEngine
         {
             played += dt * Math.Abs(pitch);
             if (playing && played >= clip.length)
-                Stop();
+            {
+                if (loop)
+                    played -= clip.length;
+                else
+                    Stop();
+            }
         }
     }
 

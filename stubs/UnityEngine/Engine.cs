@@ -197,7 +197,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        // The host's setting: the platform the game runs on.
+        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static void LoadLevel(int index) { Engine.LoadLevel(index); }
     }
 
