@@ -55,7 +55,6 @@ public class HudTests
         Assert.Equal(1, Get<InterfaceScript>("SwitchSpray").Position);
         Assert.Equal(Get<GUITexture>("SwitchSpray").pixelInset.x + 4, Get<GUITexture>("SwitchSprayShadow").pixelInset.x);
 
-
         // On Android every element is rescaled once at its start, and the box's text moves with its box.
         const float ratio = 3.3128834f;
         c = Scene("game");
