@@ -43,8 +43,7 @@ public class Script_BeardCaster : MonoBehaviour
     public Material RefHair;
     float[] hairtint;
 	/// <summary>
-	/// Start builds HairList in slot order, so HairList index equals slot index only while every
-	/// slot's raycast hits; a missed slot shifts every later hair.
+	/// Start builds HairList in slot order, one hair per slot, so HairList index equals slot index.
 	/// </summary>
 	void Start()
     {
@@ -150,6 +149,17 @@ public class Script_BeardCaster : MonoBehaviour
 					}
 					thehair.parent=Head.transform;
 				}
+				else
+				{
+					// A slot whose ray misses the head still gets a hidden hair at the caster, so
+					// HairList keeps one hair per slot.
+					Transform thehair = (Transform) Instantiate(Hair);
+					thehair.position=transform.position;
+					thehair.renderer.enabled=false;
+					thehair.collider.enabled=false;
+					thehair.parent=Head.transform;
+					HairList.Add(thehair);
+				}
 				
 				k2++;
 			}
@@ -217,9 +227,9 @@ public class Script_BeardCaster : MonoBehaviour
                 //lis les pattern
                 if (PatternEdit > 0 && PatternEdit <= beardPatterns.Length)
                 {
-                    // This shares the pattern's array instead of copying it, so later brush
-                    // strokes write straight into the stored pattern.
-                    HairCurrent = beardPatterns[PatternEdit-1].Pattern;
+                    // This copies the pattern's array, so later brush strokes reach the stored
+                    // pattern only through Paste.
+                    HairCurrent = (bool[]) beardPatterns[PatternEdit-1].Pattern.Clone();
                     Read = false;
                     for (int i = 0; i < HairCurrent.Length;i++ )
                     {
@@ -305,9 +315,8 @@ public class Script_BeardCaster : MonoBehaviour
             {
                 if (Paste)
                 {
-                    // This stores a reference, so the pattern and HairCurrent then share one
-                    // array.
-                    beardPatterns[PatternEdit - 1].Pattern = HairCurrent;
+                    // This stores a copy, so later brush strokes leave the pattern as it is.
+                    beardPatterns[PatternEdit - 1].Pattern = (bool[]) HairCurrent.Clone();
                     Paste = false;
                 }
             }

@@ -147,11 +147,13 @@ public class Script_HeadRandomizer : MonoBehaviour
         RightBrow.RotateAround(RightBrow.position, RightBrow.forward, -BrowRot);
         LeftEye.RotateAround(LeftEye.position, LeftEye.forward, EyeRot);
         RightEye.RotateAround(RightEye.position, RightEye.forward, -EyeRot);
-           // New material copies are made on every call, and earlier copies are not destroyed
-           // here.
+        // The material copies are made on the first call; later calls reuse them.
+        if (mouthmat == null)
+        {
            mouthmat=(Material) Instantiate(MatMouth);
         eyemat=(Material) Instantiate(MatEyes);
         browsmat = (Material)Instantiate(MatBrows);
+        }
 
         // The atlas is 4×4 with offsets in steps of 0.25. Offset (0,0) is kept out of the random
         // mouth, and (0.25,0.25) out of the random eyes; Hit uses those two cells.

@@ -1070,8 +1070,8 @@ public class headcontrol : MonoBehaviour
                         HeadSwipePos = 0;
                         ShowLifeDamage = false;
                         RestartRound();
-                        // A new client after a lost life gets 3 extra seconds.
-                        Timer += 3;
+                        // A new client after a lost life gets the curve's time and 3 extra seconds.
+                        Timer = TimeCurve.Evaluate(((float)Round)) + 3;
                     }
                     else
                     {

@@ -28,13 +28,14 @@ public class EditorTests
         int k = hairs.IndexOf(hair);
         c.Do("down 1", "frames 1", "up 1", "frames 1");
         Assert.False(hair.renderer.enabled);
-        Assert.False(goatee[k]);
+
+        // Paste stores a copy of the strokes; the read and the pasted patterns stay apart.
+        c.Do("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 1", "set EditHead/BeardCaster.Script_BeardCaster.Paste true", "frames 1");
+        Assert.False(caster.beardPatterns[0].Pattern[k]);
+        Assert.True(goatee[k]);
         c.Do("down", "frames 1", "up", "frames 1");
         Assert.True(hair.renderer.enabled);
-        Assert.True(goatee[k]);
-
-        c.Do("set EditHead/BeardCaster.Script_BeardCaster.PatternEdit 1", "set EditHead/BeardCaster.Script_BeardCaster.Paste true", "frames 1");
-        Assert.Same(goatee, caster.beardPatterns[0].Pattern);
+        Assert.False(caster.beardPatterns[0].Pattern[k]);
         c.Do("key H", "frames 1");
         Assert.Equal(1, caster.HairColor.GetFloat("_SprayTint"));
     }

@@ -64,6 +64,12 @@ public class ClientTests
         Assert.NotEqual(new Vector2(0, 0), face.Mouth.renderer.sharedMaterial.GetTextureOffset("_MainTex"));
         c.Do("key X", "frames 1");
         Assert.NotEqual(eye.x, face.LeftEye.localScale.x);
+
+        // A head whose rays miss some slots still gets one hair per slot.
+        c = Scene("game");
+        Get<headcontrol>("Main Camera").HeadPrefab.FindChild("BeardCaster").localPosition = Vector3.right;
+        c.Do("frames 2");
+        Assert.Equal(31 * 9, Hairs(Hc.Head).Count);
     }
 
     [Fact]

@@ -111,10 +111,10 @@ public class ResultTests
         Assert.True(Hc.ShowLifeDamage);
         Assert.Equal(2, Hc.Life);
         Assert.True(GameObject.Find("Warning").transform.localScale.x > 0.5f);
-        float timer = Hc.Timer;
+        // The next client gets a new time from the curve, not what the last one left, and 3 s more.
         c.Do("mouse 100 500", "click");
         Assert.False(Hc.ShowLifeDamage);
-        Assert.InRange(Hc.Timer, timer + 2.9f, timer + 3);
+        Assert.InRange(Hc.Timer, Hc.TimeCurve.Evaluate(Hc.Round) + 2.9f, Hc.TimeCurve.Evaluate(Hc.Round) + 3);
         Assert.Equal(0, Hc.ClientHurtTimes);
 
         c.Do("frames 60", "set Main Camera.headcontrol.Life 1");
