@@ -245,7 +245,7 @@ public class Script_BeardCaster : MonoBehaviour
                 // those digits anywhere is left as it is.
                 if (!beardPatterns[i].Name.Contains((i + 1).ToString()))
                 {
-                    beardPatterns[i].Name = ((1 + i)).ToString() + ": " + beardPatterns[i].Name;
+                    beardPatterns[i].Name = (1 + i).ToString() + ": " + beardPatterns[i].Name;
                 }
             }
 			

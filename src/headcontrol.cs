@@ -139,7 +139,7 @@ public class headcontrol : MonoBehaviour
     {
         // The time allowed per client comes from TimeCurve sampled at the round number, so later
         // rounds can be given less time by shaping the curve.
-        Timer = TimeCurve.Evaluate(((float)Round));
+        Timer = TimeCurve.Evaluate(Round);
         for (var i = 0; i < 3; i++)
         {
             MoucheSpeed[i] = Vector3.zero;
@@ -163,10 +163,10 @@ public class headcontrol : MonoBehaviour
         // StartBeard and GoalBeard index beardPatterns. The do-while redraws until they differ, so
         // the client never starts with the goal beard. With only one pattern this loop would never
         // end, so beardPatterns needs at least two entries.
-        StartBeard = (UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length));
+        StartBeard = UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length);
         do
         {
-            GoalBeard = (UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length));
+            GoalBeard = UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length);
         } while (GoalBeard == StartBeard);
         StartCamPos = transform.position;
         Instance = this;
@@ -469,7 +469,7 @@ public class headcontrol : MonoBehaviour
                 }
                 // CoinTimer is also armed on a poor match; PlayLifeDamage then clears it.
                 CoinTimer = MaxCoinTimer;
-                Timer = TimeCurve.Evaluate(((float)Round));
+                Timer = TimeCurve.Evaluate(Round);
             }
             if (SatisfactionShow == Head.GetComponent<Script_HeadRandomizer>().Satisfaction)
             {
@@ -786,11 +786,10 @@ public class headcontrol : MonoBehaviour
             if (Head != null)
             {
 				Vector3 euler = Head.rotation.eulerAngles;
-                Vector3 qt = new Vector3(euler.x, headrotate, euler.z);
+                Vector3 target = new Vector3(euler.x, headrotate, euler.z);
                 // Head yaw eases a quarter of the way toward headrotate each frame. This is done
                 // on Euler angles (0..360), where the drag keeps headrotate, so the head comes to rest.
-                Vector3 le = euler + (qt - euler) / 4;
-                Head.rotation = Quaternion.Euler(le);
+                Head.rotation = Quaternion.Euler(euler + (target - euler) / 4);
             }
         }
         PhotoCam.GetComponent<Camera>().fieldOfView = GetComponent<Camera>().fieldOfView;
@@ -877,7 +876,7 @@ public class headcontrol : MonoBehaviour
     {
         Head = (Transform)Instantiate(HeadPrefab);
         Head.transform.position = new Vector3(0, -0.55f, -0.65f);
-        Head.transform.position += Vector3.right * HeadSpacement * (float)(1);
+        Head.transform.position += Vector3.right * HeadSpacement;
     }
 
     public void Validate()
@@ -943,10 +942,10 @@ public class headcontrol : MonoBehaviour
         SatisfactionShow = 0;
         Head.GetComponent<Script_HeadRandomizer>().RandomizeHead();
         RefHead.GetComponent<Script_HeadRandomizer>().RandomizeHead();
-        StartBeard = (UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length));
+        StartBeard = UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length);
         do
         {
-            GoalBeard = (UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length));
+            GoalBeard = UnityEngine.Random.Range(0, BeardCaster.GetComponent<Script_BeardCaster>().beardPatterns.Length);
         } while (GoalBeard == StartBeard);
         // The reference head is regenerated before the client head; both use the same call with
         // (false, -1).
@@ -1071,7 +1070,7 @@ public class headcontrol : MonoBehaviour
                         ShowLifeDamage = false;
                         RestartRound();
                         // A new client after a lost life gets the curve's time and 3 extra seconds.
-                        Timer = TimeCurve.Evaluate(((float)Round)) + 3;
+                        Timer = TimeCurve.Evaluate(Round) + 3;
                     }
                     else
                     {
@@ -1120,13 +1119,11 @@ public class headcontrol : MonoBehaviour
         CanValidate = false;
         Validated = false;
         Round = 0;
-        // The first assignment is overwritten at once by the curve value.
-        Timer = 10;
-        Timer = TimeCurve.Evaluate(((float)Round));
+        Timer = TimeCurve.Evaluate(Round);
         HeadSwiping = false;
         HeadSwipePos = 0;
         Head.transform.position = new Vector3(0, -0.55f, -0.65f);
-        Head.transform.position += Vector3.right * HeadSpacement * (float)(1);
+        Head.transform.position += Vector3.right * HeadSpacement;
     }
 
     public void DisableCollider()

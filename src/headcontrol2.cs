@@ -87,7 +87,7 @@ public class headcontrol2: MonoBehaviour
                 if (pos.x < -4) //si derriere le mec
                 {
                     // The remaining whole seconds are added, so 6.7 seconds left gives 6 points.
-                    nbscore = nbscore + 1 * (int)timecompteur; //on donne notre score
+                    nbscore = nbscore + (int)timecompteur; //on donne notre score
                     for (int i = 0; i < nbclones; i++) 
                     {
                       var foundobject = GameObject.Find("clone2" + i); // Je cherche chacune de mes barbes
@@ -163,7 +163,7 @@ public class headcontrol2: MonoBehaviour
                         {
                           if (isSpray)
                           {
-                            GameObject clone00 = (GameObject)Instantiate(barbe, new Vector3(hit.point.x, hit.point.y, hit.point.z), transform.rotation); //j'instancie mon clone
+                            GameObject clone00 = (GameObject)Instantiate(barbe, hit.point, transform.rotation); //j'instancie mon clone
                             // The name must match the "clone2" prefix searched at reset, and
                             // idclone keeps each name different.
                             clone00.name = "clone2" + idclone;
