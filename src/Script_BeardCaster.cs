@@ -80,10 +80,10 @@ public class Script_BeardCaster : MonoBehaviour
 			for (int j = 0; j < HairNbWidth; j++)
 			{
 				Vector3 dir = -transform.forward;
-				int targetrows=HairNbWidth;
+				int rowwidth=HairNbWidth;
 				if (i%2!=0)
 				{
-					targetrows=HairNbWidth-1;
+					rowwidth=HairNbWidth-1;
 				}
 				if (HairNbHeight>1)
 				{
@@ -98,7 +98,7 @@ public class Script_BeardCaster : MonoBehaviour
 					// Odd rows use one slot fewer, which shifts them half a step sideways. With 31
 					// slots, j=0 gives -120 degrees on even rows and j=30 on odd rows reaches
 					// (-14.5+30)/14.5 ≈ 1.07.
-					dir = Quaternion.Euler(transform.up* ((-(targetrows-1f)/2f+j)/((targetrows-1f)/2f))*HairSpaceWidth) *dir;
+					dir = Quaternion.Euler(transform.up* ((-(rowwidth-1f)/2f+j)/((rowwidth-1f)/2f))*HairSpaceWidth) *dir;
 				}
 			
 				// The ray starts 2 units out along dir and points back at the centre, and its
@@ -255,10 +255,10 @@ public class Script_BeardCaster : MonoBehaviour
 				for (int j = 0; j < HairNbWidth; j++)
 				{
 					Vector3 dir = -transform.forward;
-					int targetrows=HairNbWidth;
+					int rowwidth=HairNbWidth;
 					if (i%2!=0)
 					{
-						targetrows=HairNbWidth-1;
+						rowwidth=HairNbWidth-1;
 					}
 					if (HairNbHeight>1)
 					{
@@ -268,7 +268,7 @@ public class Script_BeardCaster : MonoBehaviour
 					
 					if (HairNbWidth>1)
 					{
-						dir = Quaternion.Euler(transform.up* ((-(targetrows-1f)/2f+j)/((targetrows-1f)/2f))*HairSpaceWidth) *dir;
+						dir = Quaternion.Euler(transform.up* ((-(rowwidth-1f)/2f+j)/((rowwidth-1f)/2f))*HairSpaceWidth) *dir;
 					}
 				
 					Ray ray = new Ray(transform.position+dir*2, -dir);
@@ -290,22 +290,22 @@ public class Script_BeardCaster : MonoBehaviour
 			}
 			
 			Ray directioncursor = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitouche;
-			if (Physics.Raycast(directioncursor, out hitouche, 10))
+			RaycastHit cursorhit;
+			if (Physics.Raycast(directioncursor, out cursorhit, 10))
 			{
-				if (hitouche.collider.tag=="HairEdit")
+				if (cursorhit.collider.tag=="HairEdit")
 				{
-					if (Input.GetMouseButton(1) && hitouche.collider.renderer.enabled)
+					if (Input.GetMouseButton(1) && cursorhit.collider.renderer.enabled)
 					{
-						hitouche.collider.renderer.enabled=false;
-						HairCurrent[HairList.IndexOf(hitouche.collider.transform)]=false;
+						cursorhit.collider.renderer.enabled=false;
+						HairCurrent[HairList.IndexOf(cursorhit.collider.transform)]=false;
                         
 					}
-					if (Input.GetMouseButton(0) && !hitouche.collider.renderer.enabled && HairZone[HairList.IndexOf(hitouche.collider.transform)])
+					if (Input.GetMouseButton(0) && !cursorhit.collider.renderer.enabled && HairZone[HairList.IndexOf(cursorhit.collider.transform)])
 					{
-						hitouche.collider.renderer.enabled=true;
+						cursorhit.collider.renderer.enabled=true;
 						
-						HairCurrent[HairList.IndexOf(hitouche.collider.transform)]=true;
+						HairCurrent[HairList.IndexOf(cursorhit.collider.transform)]=true;
                         
 					}
 
@@ -353,10 +353,10 @@ public class Script_BeardCaster : MonoBehaviour
             for (int j = 0; j < HairNbWidth; j++)
             {
                 Vector3 dir = -transform.forward;
-                int targetrows = HairNbWidth;
+                int rowwidth = HairNbWidth;
                 if (i % 2 != 0)
                 {
-                    targetrows = HairNbWidth - 1;
+                    rowwidth = HairNbWidth - 1;
                 }
                 if (HairNbHeight > 1)
                 {
@@ -366,7 +366,7 @@ public class Script_BeardCaster : MonoBehaviour
 
                 if (HairNbWidth > 1)
                 {
-                    dir = Quaternion.Euler(transform.up * ((-(targetrows - 1f) / 2f + j) / ((targetrows - 1f) / 2f)) * HairSpaceWidth) * dir;
+                    dir = Quaternion.Euler(transform.up * ((-(rowwidth - 1f) / 2f + j) / ((rowwidth - 1f) / 2f)) * HairSpaceWidth) * dir;
                 }
 
                 HairList[k2].renderer.material = HairColor;
@@ -410,8 +410,8 @@ public class Script_BeardCaster : MonoBehaviour
     public void CheckRessemblance()
     {
         float bad = 0;
-        int nn = 0;
-        float geodehair = 0;
+        int k2 = 0;
+        float shownhairs = 0;
         float counter = 0;
         //defini s'il y a assez ou pas assez de barbe
         for (int i = 0; i < HairNbHeight; i++)
@@ -419,10 +419,10 @@ public class Script_BeardCaster : MonoBehaviour
             for (int j = 0; j < HairNbWidth; j++)
             {
                 Vector3 dir = -transform.forward;
-                int targetrows = HairNbWidth;
+                int rowwidth = HairNbWidth;
                 if (i % 2 != 0)
                 {
-                    targetrows = HairNbWidth - 1;
+                    rowwidth = HairNbWidth - 1;
                 }
                 if (HairNbHeight > 1)
                 {
@@ -432,35 +432,35 @@ public class Script_BeardCaster : MonoBehaviour
 
                 if (HairNbWidth > 1)
                 {
-                    dir = Quaternion.Euler(transform.up * ((-(targetrows - 1f) / 2f + j) / ((targetrows - 1f) / 2f)) * HairSpaceWidth) * dir;
+                    dir = Quaternion.Euler(transform.up * ((-(rowwidth - 1f) / 2f + j) / ((rowwidth - 1f) / 2f)) * HairSpaceWidth) * dir;
                 }
 
-                if (HairZone[nn])
+                if (HairZone[k2])
                 {
                     counter++;
-                    if (HairList[nn].renderer.enabled)
+                    if (HairList[k2].renderer.enabled)
                     {
-                        geodehair++;
+                        shownhairs++;
                     }
                     Ray ray = new Ray(transform.position + dir * 2, -dir);
                     RaycastHit hit;
                     if (Physics.Raycast(ray, out hit, 2))
                     {
-                        if (hit.collider.tag == "Hair" && rayPatterns[GoalBeard].Pattern[nn] == false || hit.collider.tag != "Hair" && rayPatterns[GoalBeard].Pattern[nn] == true)
+                        if (hit.collider.tag == "Hair" && rayPatterns[GoalBeard].Pattern[k2] == false || hit.collider.tag != "Hair" && rayPatterns[GoalBeard].Pattern[k2] == true)
                         {
                             bad++;
                         }
                     }
                 }
-                nn++;
+                k2++;
             }
         }
         // Clamping to at least 1 prevents division by zero when no hair is visible.
-        geodehair = Mathf.Max(1, geodehair);
+        shownhairs = Mathf.Max(1, shownhairs);
 
         // Shown hairs divided by 30, clamped to 0..4. For example, 60 shown hairs give 2, so each
         // mismatch costs 100 - bad/2*2, one point, and the result is clamped to 2..100.
-        float scoring = Mathf.Clamp(geodehair / 30, 0, 4);
+        float scoring = Mathf.Clamp(shownhairs / 30, 0, 4);
 
         transform.parent.GetComponent<Script_HeadRandomizer>().Satisfaction = Mathf.Clamp(100 - bad / scoring * 2, 2, 100);
     }
@@ -483,10 +483,10 @@ public class Script_BeardCaster : MonoBehaviour
                 for (int j = 0; j < HairNbWidth; j++)
                 {
                     Vector3 dir = -transform.forward;
-                    int targetrows = HairNbWidth;
+                    int rowwidth = HairNbWidth;
                     if (i % 2 != 0)
                     {
-                        targetrows = HairNbWidth - 1;
+                        rowwidth = HairNbWidth - 1;
                     }
                     if (HairNbHeight > 1)
                     {
@@ -496,7 +496,7 @@ public class Script_BeardCaster : MonoBehaviour
 
                     if (HairNbWidth > 1)
                     {
-                        dir = Quaternion.Euler(transform.up * ((-(targetrows - 1f) / 2f + j) / ((targetrows - 1f) / 2f)) * HairSpaceWidth) * dir;
+                        dir = Quaternion.Euler(transform.up * ((-(rowwidth - 1f) / 2f + j) / ((rowwidth - 1f) / 2f)) * HairSpaceWidth) * dir;
                     }
 
                     Ray ray = new Ray(transform.position + dir * 2, -dir);

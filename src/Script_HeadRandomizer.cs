@@ -16,7 +16,7 @@ public class Script_HeadRandomizer : MonoBehaviour
 
     private Vector3 scaleLeftBrow;
     private Vector3 scaleRightBrow;
-    private Vector3 scaleLefteye;
+    private Vector3 scaleLeftEye;
     private Vector3 scaleRightEye;
     private Vector3 scaleMouth;
 
@@ -55,7 +55,7 @@ public class Script_HeadRandomizer : MonoBehaviour
 
         scaleLeftBrow = LeftBrow.localScale;
         scaleRightBrow = RightBrow.localScale;
-        scaleLefteye = LeftEye.localScale;
+        scaleLeftEye = LeftEye.localScale;
         scaleRightEye = RightEye.localScale;
         scaleMouth = Mouth.localScale;
 
@@ -106,7 +106,7 @@ public class Script_HeadRandomizer : MonoBehaviour
 
         LeftBrow.localScale = scaleLeftBrow;
         RightBrow.localScale = scaleRightBrow;
-        LeftEye.localScale = scaleLefteye;
+        LeftEye.localScale = scaleLeftEye;
         RightEye.localScale = scaleRightEye;
         Mouth.localScale = scaleMouth;
 

@@ -49,7 +49,7 @@ public class Sound : MonoBehaviour
     /// Reuses a pooled source when one is free, otherwise instantiates one, so the pool grows to
     /// the peak number of overlapping sounds.
     /// </summary>
-    public void Play(Vector3 pos,AudioClip mysound,float pitchou)
+    public void Play(Vector3 pos,AudioClip mysound,float pitch)
     {
         Transform s;
         if (Manager.Soundprefabs.Count <= 0)
@@ -66,6 +66,6 @@ public class Sound : MonoBehaviour
         s.GetComponent<AudioSource>().clip=mysound;
         s.GetComponent<AudioSource>().Play();
         // Pitch is set after Play starts.
-        s.GetComponent<AudioSource>().pitch = pitchou;
+        s.GetComponent<AudioSource>().pitch = pitch;
     }
 }

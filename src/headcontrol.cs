@@ -518,12 +518,12 @@ public class headcontrol : MonoBehaviour
                 info.text = "Game Over";
                 score.text = "Votre score est : " + nbscore;
             }
-            float ppappear = headappear;
+            float lastappear = headappear;
             bool changed = false;
             // headappear rises back to 1 over half a second after a stab. Colliders come back only
             // when it reaches 1, which gives a short window where the head cannot be hit again.
             headappear = Mathf.Min(1, headappear + Time.deltaTime * 2);
-            if (headappear != ppappear)
+            if (headappear != lastappear)
             {
                 changed = true;
                 if (headappear == 1f)
@@ -683,32 +683,32 @@ public class headcontrol : MonoBehaviour
                                 {
                                     for (int i = 0; i < Head.childCount; i++)
                                     {
-                                        Transform ss = Head.GetChild(i);
-                                        if (ss.tag == "Hair")
+                                        Transform hair = Head.GetChild(i);
+                                        if (hair.tag == "Hair")
                                         {
                                             // Spray regrows every hair within SprayRange of the
                                             // hit point, and growth falls off linearly with
                                             // distance. Hidden hairs restart at scale 0.2, and
                                             // scale is capped at 0.5.
-                                            if (Vector3.Distance(hit.point, ss.position) < SprayRange)
+                                            if (Vector3.Distance(hit.point, hair.position) < SprayRange)
                                             {
                                                 SpraySound = true;
-                                                if (!ss.collider.enabled)
+                                                if (!hair.collider.enabled)
                                                 {
-                                                    ss.transform.localScale = Vector3.one * 0.2f;
+                                                    hair.transform.localScale = Vector3.one * 0.2f;
                                                 }
-                                                ss.renderer.enabled = true;
-                                                ss.collider.enabled = true;
-                                                ss.renderer.material.SetFloat("_SprayTint", 1);
-                                                Script_BeardCaster.MainBeard.SetTint(ss.collider.transform);
-                                                ss.collider.transform.localScale += Vector3.one * ((SprayRange - Vector3.Distance(hit.point, ss.position)) / SprayRange) * Time.deltaTime * SprayForce;
-                                                if (ss.collider.transform.localScale.x < 0.2f)
+                                                hair.renderer.enabled = true;
+                                                hair.collider.enabled = true;
+                                                hair.renderer.material.SetFloat("_SprayTint", 1);
+                                                Script_BeardCaster.MainBeard.SetTint(hair.collider.transform);
+                                                hair.collider.transform.localScale += Vector3.one * ((SprayRange - Vector3.Distance(hit.point, hair.position)) / SprayRange) * Time.deltaTime * SprayForce;
+                                                if (hair.collider.transform.localScale.x < 0.2f)
                                                 {
-                                                    ss.collider.transform.localScale = Vector3.one * 0.2f;
+                                                    hair.collider.transform.localScale = Vector3.one * 0.2f;
                                                 }
-                                                if (ss.transform.localScale.x > 0.5f)
+                                                if (hair.transform.localScale.x > 0.5f)
                                                 {
-                                                    ss.transform.localScale = Vector3.one * 0.5f;
+                                                    hair.transform.localScale = Vector3.one * 0.5f;
                                                 }
                                             }
                                         }

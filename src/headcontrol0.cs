@@ -125,20 +125,20 @@ public class headcontrol0: MonoBehaviour
                     if ((Input.GetMouseButtonUp(0) && timer < TimerScissorLimit) || (Input.GetMouseButton(0) && timer >= TimerScissorLimit))
                     {
                         info.text = string.Empty;
-                        bool pressZero = false;
+                        bool ScissorCut = false;
                         if (Input.GetMouseButtonUp(0) && timer < TimerScissorLimit)
                         {
-                            pressZero = true;
+                            ScissorCut = true;
                         }
 
                         if (hit.collider.tag == "hair")
                         {
 
-                            if (pressZero && !isSpray)
+                            if (ScissorCut && !isSpray)
                             {
                                 hit.collider.transform.localScale -= new Vector3(0.3f, 0.3f, 0.3f);
                             }
-                            if (!pressZero && !isSpray)
+                            if (!ScissorCut && !isSpray)
                             {
                                 // Holding shrinks the hair by 2 units a second, so a hair at scale
                                 // 1 goes below 0.5 after about a quarter of a second.
@@ -164,12 +164,12 @@ public class headcontrol0: MonoBehaviour
                         {
                           if (isSpray)
                           {
-                            GameObject clone00 = (GameObject)Instantiate(barbe, hit.point, transform.rotation); //j'instancie mon clone
+                            GameObject clone = (GameObject)Instantiate(barbe, hit.point, transform.rotation); //j'instancie mon clone
                             // The name must match the "clone0" prefix searched at reset, and
                             // idclone keeps each name different.
-                            clone00.name = "clone0" + idclone;
+                            clone.name = "clone0" + idclone;
                             idclone++;
-                            liste.Add(clone00);
+                            liste.Add(clone);
                             nbhair++;
                             nbclones++;
                             //je rajoute un cheveu dans le compteur
