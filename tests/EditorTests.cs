@@ -6,7 +6,7 @@ using static Play;
 public class EditorTests
 {
     [Fact]
-    public void J14_TheEditorHidesShowsReadsAndStoresPatterns()
+    public void TheEditorHidesShowsReadsAndStoresPatterns()
     {
         Commands c = Scene("editor", 2);
         c.Do("frames 5");

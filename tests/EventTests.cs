@@ -13,7 +13,7 @@ public class EventTests
     [InlineData(7, "Mouche")]
     [InlineData(2, "BeardGrowth")]
     [InlineData(6, "Mine")]
-    public void J11_FromRoundFiveADisturbanceRunsWhileThePhotoIsHidden(int seed, string disturbance)
+    public void FromRoundFiveADisturbanceRunsWhileThePhotoIsHidden(int seed, string disturbance)
     {
         Commands c = FirstClient(seed: seed);
         c.Do("set Main Camera.headcontrol.Round 5");

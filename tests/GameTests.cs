@@ -6,7 +6,7 @@ using static Play;
 public class GameTests
 {
     [Fact]
-    public void J1_TitleLauncherAndWelcomeBringTheFirstClient()
+    public void TitleLauncherAndWelcomeBringTheFirstClient()
     {
         Commands c = Scene("game");
         c.Do("frames 40");
@@ -41,7 +41,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J2_EachClientGetsARandomFaceAStartBeardAndAGoalOnTheReferenceHead()
+    public void EachClientGetsARandomFaceAStartBeardAndAGoalOnTheReferenceHead()
     {
         Commands c = FirstClient();
         Script_BeardCaster beard = Caster(Hc.Head), goal = Caster(Hc.RefHead);
@@ -73,7 +73,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J3_ASnipShortensAHairAndAHoldShavesAroundThePointer()
+    public void ASnipShortensAHairAndAHoldShavesAroundThePointer()
     {
         Commands c = FirstClient();
         var shown = Hairs(Hc.Head).Where(h => h.renderer.enabled && AimAt(h)).ToList();
@@ -100,7 +100,7 @@ public class ClientTests
 public class PlayTests
 {
     [Fact]
-    public void J4_StabbingTheHeadHurtsItAndTheThirdStabCostsALife()
+    public void StabbingTheHeadHurtsItAndTheThirdStabCostsALife()
     {
         Commands c = FirstClient();
         var face = Hc.Head.GetComponent<Script_HeadRandomizer>();
@@ -125,7 +125,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J5_TheSwitchButtonPicksTheSprayWhichRegrowsCutHairsTinted()
+    public void TheSwitchButtonPicksTheSprayWhichRegrowsCutHairsTinted()
     {
         Commands c = FirstClient();
         c.Do("aim PhotoFrame", "click", "frames 40");
@@ -160,7 +160,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J6_ArrowsTurnTheHeadByQuartersWithinTheirEnds()
+    public void ArrowsTurnTheHeadByQuartersWithinTheirEnds()
     {
         Commands c = FirstClient();
         c.Do("aim PhotoFrame", "click", "frames 40", "aim RightArrow", "click", "frames 60");
@@ -182,7 +182,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J7_AClickOnTheFrameHidesOrShowsThePhoto()
+    public void AClickOnTheFrameHidesOrShowsThePhoto()
     {
         Commands c = FirstClient(tutorial: true);
         Assert.True(Script_Photo.Instance.Show);

@@ -7,7 +7,7 @@ using static Play;
 public class HudTests
 {
     [Fact]
-    public void J12_SoundsPlayThroughAPoolThatReusesFreeSources()
+    public void SoundsPlayThroughAPoolThatReusesFreeSources()
     {
         Commands c = Scene("game");
         c.Do("frames 40", "aim Title", "click");
@@ -29,7 +29,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J13_TheHudShowsTimeSatisfactionShadowsAndPhotoInfo()
+    public void TheHudShowsTimeSatisfactionShadowsAndPhotoInfo()
     {
         Commands c = FirstClient();
         c.Do("frames 30");

@@ -14,7 +14,7 @@ public class PrototypeTests
     [Theory]
     [InlineData(0, "HeadControl0", "tete0", "clone0", "0")]
     [InlineData(2, "HeadControl2", "tete2", "clone2", "2")]
-    public void J15_AnActivePrototypeHeadIsShavedScoredAndTimedOut(int active, string controller, string name, string clone, string suffix)
+    public void AnActivePrototypeHeadIsShavedScoredAndTimedOut(int active, string controller, string name, string clone, string suffix)
     {
         Commands c = Scene("prototype");
         c.Do("set headcontrol.IsActive " + active, "frames 60");
@@ -87,7 +87,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void J16_TheSingleHeadLosesClickedHairsSpinsOnADragAndStretchesOnSpace()
+    public void TheSingleHeadLosesClickedHairsSpinsOnADragAndStretchesOnSpace()
     {
         Commands c = Scene("prototype");
         c.Do("frames 40");
@@ -110,7 +110,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void J17_TheCharacterFollowsThePositionAndPartsJoinTheirHeads()
+    public void TheCharacterFollowsThePositionAndPartsJoinTheirHeads()
     {
         Commands c = Scene("prototype");
         c.Do("frames 1");
@@ -127,7 +127,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void J18_ReplayLoadsAFreshGame()
+    public void ReplayLoadsAFreshGame()
     {
         Commands c = Scene("prototype");
         GameObject tete = GameObject.Find("tete");
@@ -139,7 +139,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void J19_SetRenderQueueOrdersTheMaterialsAtAwake()
+    public void SetRenderQueueOrdersTheMaterialsAtAwake()
     {
         Scene("prototype");
         Assert.Equal(new[] { 3000, 2000 }, Get<Renderer>("Queued").sharedMaterials.Select(m => m.renderQueue));

@@ -22,7 +22,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void J8_AMatchingBeardFillsTheGaugePaysAndBringsTheNextClient()
+    public void AMatchingBeardFillsTheGaugePaysAndBringsTheNextClient()
     {
         Commands c = GoodCut();
         var face = Hc.Head.GetComponent<Script_HeadRandomizer>();
@@ -74,7 +74,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void J9_CoinsFlyUpAndAClickOnOneBanksIt()
+    public void CoinsFlyUpAndAClickOnOneBanksIt()
     {
         Commands c = GoodCut();
         c.Do("frames 120");
@@ -99,7 +99,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void J10_LostLivesBringTheNextClientThenGameOverAndTheTitle()
+    public void LostLivesBringTheNextClientThenGameOverAndTheTitle()
     {
         Commands c = FirstClient();
         Transform skull = Hc.Head.FindChild("Head");
